@@ -1,0 +1,98 @@
+using System.Collections;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// One pellet of a burst: scatters its aim slightly, plays impact sounds and removes itself with a
+/// poof once it has come to rest.
+/// </summary>
+[System.Serializable]
+public class burstPelletScript : MonoBehaviour
+{
+  private bool fired;
+  public ParticleSystem destroyPoof;
+  public AudioClip[] sounds;
+  private float soundPlayTime;
+  private bool destroyed;
+
+  public burstPelletScript()
+  {
+  }
+
+  public virtual void Start()
+  {
+  }
+
+  public virtual void Update()
+  {
+    bool expected = true;
+    // Only pellets already in flight are cleaned up; a resting pellet before firing has fired
+    // false and stays.
+    if ((double) this.rigidbody.velocity.magnitude >= 0.15000000596046448 || this.fired != expected)
+      return;
+    this.StartCoroutine(this.destroy());
+  }
+
+  public virtual IEnumerator destroy()
+  {
+    bool expected = true;
+    // destroyed guards the single teardown, though Update may start several of these coroutines
+    // during the one-second wait.
+    if (this.fired == expected && !this.destroyed)
+    {
+      yield return (object) new WaitForSeconds(1f);
+      this.destroyed = true;
+      ParticleSystem poofInstance = (ParticleSystem) Instantiate((Object) this.destroyPoof, this.transform.position, this.transform.rotation);
+      poofInstance.Emit(20);
+      Object.Destroy((Object) this.gameObject);
+    }
+  }
+
+  public virtual void OnCollisionEnter(Collision collision)
+  {
+    // Ignores soft hits (relative speed 5 or below) and repeats within 0.2 s, so a rolling pellet
+    // does not play a stream of clips.
+    if ((double) collision.relativeVelocity.magnitude <= 5.0 || (double) Time.time - (double) this.soundPlayTime <= 0.20000000298023224)
+      return;
+    this.soundPlayTime = Time.time;
+    // Volume grows with impact speed: 10 gives 0.5, 20 or more gives the full 1.
+    this.playSound(Mathf.Min(1f, collision.relativeVelocity.magnitude * 0.05f));
+  }
+
+  public virtual IEnumerator SetFired(Hashtable projectileProps)
+  {
+    this.transform.parent = (Transform) null;
+    float angleX = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(projectileProps[(object) "angleX"]);
+    float angleY = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(projectileProps[(object) "angleY"]);
+    Vector3 relativeForce = (Vector3) projectileProps[(object) "relativeForce"];
+    Vector3 relativeTorgue = (Vector3) projectileProps[(object) "relativeTorgue"];
+    // Integer Random.Range excludes the upper bound, so the spread is -5 to 4 degrees.
+    float newAngleX = angleX + UnityEngine.Random.Range(-5, 5);
+    Vector3 eulerAngles = this.transform.localEulerAngles;
+    eulerAngles.x = newAngleX;
+    this.transform.localEulerAngles = eulerAngles;
+    float newAngleY = angleY + UnityEngine.Random.Range(-5, 5);
+    eulerAngles = this.transform.localEulerAngles;
+    eulerAngles.y = newAngleY;
+    this.transform.localEulerAngles = eulerAngles;
+    this.rigidbody.AddRelativeForce(relativeForce);
+    this.rigidbody.AddRelativeTorque(relativeTorgue);
+    // fired is only set once the forces have taken effect, otherwise Update would see zero speed
+    // and destroy the pellet at launch.
+    while (this.transform.rigidbody.velocity.magnitude == 0 || this.transform.rigidbody.angularVelocity.magnitude == 0)
+      yield return (object) null;
+    this.fired = true;
+    yield return (object) new WaitForSeconds(1f);
+    // Switched to layer 16 one second after launch.
+    this.gameObject.layer = 16;
+  }
+
+  public virtual void playSound(float volume)
+  {
+    this.gameObject.audio.clip = this.sounds[(int) Mathf.Ceil((float) UnityEngine.Random.Range(0, this.sounds.Length))];
+    // The "sound" preference scales volume (0 mutes); the result is capped at 0.25 so seven
+    // pellets stay quiet together.
+    this.gameObject.audio.volume = Mathf.Min(0.25f, (float) PlayerPrefs.GetInt("sound") * volume);
+    this.gameObject.audio.Play();
+  }
+}

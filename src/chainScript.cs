@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Removes a fired chain one second after the mean speed of its links drops to 0.15 or below.
+/// </summary>
+[System.Serializable]
+public class chainScript : MonoBehaviour
+{
+  private bool fired;
+
+  public chainScript()
+  {
+  }
+
+  public virtual void Start()
+  {
+  }
+
+  public virtual void Update()
+  {
+    bool expected = true;
+    if (this.fired != expected)
+      return;
+    bool moving = false;
+    float totalSpeed = 0.0f;
+    int linkCount = 0;
+    foreach (Transform child in this.transform)
+    {
+      totalSpeed += child.rigidbody.velocity.magnitude;
+      ++linkCount;
+    }
+    // With no child links the average is 0/0 (NaN), the comparison fails and the chain is never
+    // removed.
+    if (!(totalSpeed / (float) linkCount <= 0.15f))
+      moving = true;
+    else if (!moving)
+      Object.Destroy((Object) this.gameObject, 1f);
+  }
+
+  public virtual void SetFired()
+  {
+    this.transform.parent = (Transform) null;
+    this.fired = true;
+  }
+}

@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class damageScript : MonoBehaviour {
+	public TextMesh text3D;
+	public virtual void Start() {
+		// The floating number removes itself after one second.
+		Destroy(gameObject, 1);
+		transform.localScale = new Vector3(0.3f, 0.3f, 0.1f);
+	}
+	
+	public virtual void Update() {
+		transform.LookAt(Camera.main.transform);
+		var _up = transform.position.y + 7 * Time.deltaTime;
+		var _del = transform.position;
+		_del.y = _up;
+		transform.position = _del;
+		// Scale grows by 70 percent of its current size per second, compounding each frame.
+		transform.localScale = transform.localScale + (transform.localScale * 0.7f) * Time.deltaTime;
+	}
+	
+	public virtual void setText(string text) {
+		text3D.text = text;
+	}
+	
+	public virtual void Main() {}
+}

@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour; its methods are empty.
+/// </summary>
+[Serializable]
+public class disableMenuClicksScript : MonoBehaviour {
+	public virtual void Start() {
+	}
+	
+	public virtual void Update() {
+	}
+	
+	public virtual void Main() {}
+}
