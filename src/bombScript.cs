@@ -88,7 +88,7 @@ public class bombScript : MonoBehaviour
 		this.collider.isTrigger = true;
 		UnityEngine.Object.Instantiate(this.bombToExplode, this.transform.position, Quaternion.identity);
 		UnityEngine.Object.Instantiate(this.explosion, this.transform.position, Quaternion.LookRotation(Vector3.up));
-		GameObject.FindGameObjectWithTag("MainCamera").SendMessage("setShakeIntensity", 1);
+		GameObject.FindGameObjectWithTag("MainCamera").SendMessage("setShakeIntensity", 1f);
 		UnityEngine.Object.Destroy(this.gameObject, 4);
 	}
 

@@ -37,7 +37,7 @@ public class genericSoundPlayerScript : MonoBehaviour {
 	}
 	
 	// Play aim
-	public virtual void playAim(int pitch){
+	public virtual void playAim(float pitch){
 		// Pitch 100 gives 1.5.
 		audio.pitch = 1 + 0.005f*pitch;
 		audio.PlayOneShot(aim);

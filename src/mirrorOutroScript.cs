@@ -10,6 +10,17 @@ public class mirrorOutroScript : MonoBehaviour
 	private int interval;
 	
 	
+	public virtual void Start()
+	{
+		// The mirror copy is made once, as mirrorScript makes its own.
+		this.mirrorObject = new GameObject("mirror");
+		this.mirrorObject.AddComponent(typeof( MeshFilter));
+		this.mirrorObject.AddComponent(typeof( MeshRenderer));
+		this.mirrorObject.layer = LayerMask.NameToLayer("mirrored");
+		((MeshFilter)this.mirrorObject.GetComponent(typeof( MeshFilter))).mesh = ((MeshFilter)this.GetComponent(typeof( MeshFilter))).mesh;
+		this.mirrorObject.renderer.material.shader = Shader.Find("Custom/ReflectiveGlow");
+	}
+
 	public virtual void FixedUpdate()
 	{
 		if (!this.gameObject.GetComponent(typeof( MeshRenderer)))

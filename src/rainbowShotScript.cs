@@ -75,6 +75,19 @@ public partial class rainbowShotScript : MonoBehaviour
          fired = true;
     }
 
+    void changeColors()
+    {
+    for (int i = 0; i < blockCollidersArray.Length; i++)
+    {
+     // The blocks that removeBlocks will clear flash in random colours and give off particles until then.
+     if (blockCollidersArray[i] && blockCollidersArray[i].gameObject.layer == 10 && blockCollidersArray[i].tag == blockType)
+        {
+         blockCollidersArray[i].renderer.material.color = new Color(Random.value, Random.value, Random.value);
+         ((ParticleEmitter)blockCollidersArray[i].gameObject.GetComponent(typeof(ParticleEmitter))).particleEmitter.emit = true;
+        }
+    }
+    }
+
     void getBlocks()
     {
      tagged = true;

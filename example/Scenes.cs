@@ -1,0 +1,11 @@
+// The game's scenes in the build settings, in order, each built in code by the example host.
+using UnityEngine;
+
+public static class Scenes
+{
+    public static void AddAll()
+    {
+        Engine.AddScene("mainMenu", MainMenu.Build);
+        Engine.AddScene("loadingscreen", () => { });
+    }
+}

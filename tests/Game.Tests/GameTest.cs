@@ -1,0 +1,26 @@
+// The base of the game's tests: a fresh world with the example's scenes and a log of what the
+// player would see or hear. The engine is one world, so the tests run one at a time.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly List<string> log = new List<string>();
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-tests.playerprefs"));
+        Engine.Reset();
+        Engine.Log += log.Add;
+        Scenes.AddAll();
+    }
+
+    public void Dispose() => Engine.Log -= log.Add;
+
+    protected static GameObject Find(string path) => Engine.Find(path) ?? throw new Exception(path + " not found");
+}
