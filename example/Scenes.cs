@@ -7,5 +7,9 @@ public static class Scenes
     {
         Engine.AddScene("mainMenu", MainMenu.Build);
         Engine.AddScene("loadingscreen", () => { });
+        Engine.AddScene("intro", Story.Intro);
+        Engine.AddScene("credits", Story.Credits);
+        Engine.AddScene("free_outro", Story.FreeOutro);
+        Engine.AddScene("premium_outro", Story.PremiumOutro);
     }
 }
