@@ -7,5 +7,7 @@ public static class Scenes
     {
         Engine.AddScene("mainMenu", MainMenu.Build);
         Engine.AddScene("loadingscreen", () => { });
+        foreach (var name in new[] { "level_1_1", "level_1_2", "level_2_1", "level_3_10", "level_101_1", "level_103_10" })
+            Engine.AddScene(name, () => Level.Build(name));
     }
 }

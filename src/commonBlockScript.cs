@@ -49,7 +49,7 @@ public class commonBlockScript : MonoBehaviour {
 			// off.
 			tempDestroyParticleColor = destroyParticleColor;
 		}
-		if (PlayerPrefs.GetInt("showDemage") > 1) {
+		if (PlayerPrefs.GetInt("showDemage") > 0) {
 			prepareScoreBubble();
 		}
 	}
@@ -83,7 +83,7 @@ public class commonBlockScript : MonoBehaviour {
 	}
 	
 	public virtual void addScore(float multiplier) {
-		if (PlayerPrefs.GetInt("showDemage") > 1) {
+		if (PlayerPrefs.GetInt("showDemage") > 0) {
 			textInstance.SetActive(true);
 			textInstance.transform.position = transform.position;
 		}

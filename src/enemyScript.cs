@@ -104,8 +104,7 @@ public class enemyScript : MonoBehaviour {
 	
 	// Add the rewards
 	public virtual void addScore(){
-		// The label shows only when "showDemage" is above 0, while the explosive block needs it
-		// above 1.
+		// The label shows only when "showDemage" is above 0.
 		if(PlayerPrefs.GetInt("showDemage") > 0){
 			textInstance.SetActive(true);
 			textInstance.transform.position = transform.position;

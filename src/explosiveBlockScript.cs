@@ -70,7 +70,7 @@ public class explosiveBlockScript : MonoBehaviour {
 		if(gameObject.name != "explosiveSphere") prepareShards();
 		
 		// Prepare the label
-		if(PlayerPrefs.GetInt("showDemage") > 1) prepareScoreBubble();
+		if(PlayerPrefs.GetInt("showDemage") > 0) prepareScoreBubble();
 	}
 	
 	// Fix update for destroy
@@ -92,7 +92,7 @@ public class explosiveBlockScript : MonoBehaviour {
 	
 	// Prepare the label
 	public virtual void prepareScoreBubble(){
-		// Called only when "showDemage" is above 1, which matches the check in addScore, so
+		// Called only when "showDemage" is above 0, which matches the check in addScore, so
 		// textInstance is never used unset.
 		textInstance = (GameObject)Instantiate(damageText, transform.position, Quaternion.identity);
 		textInstance.SendMessage("setText", score.ToString());
@@ -101,7 +101,7 @@ public class explosiveBlockScript : MonoBehaviour {
 	
 	// Add the rewards
 	public virtual void addScore(float multiplier){
-		if(PlayerPrefs.GetInt("showDemage") > 1){
+		if(PlayerPrefs.GetInt("showDemage") > 0){
 			textInstance.SetActive(true);
 			textInstance.transform.position = transform.position;
 		}
