@@ -170,4 +170,234 @@ public class LevelTests : GameTest
         Assert.True(Find("woodBlock3").transform.position.x > 13.8f);
         Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
     }
+
+    // Job 16: the enemies.
+    [Fact]
+    public void AHardHitCracksAnEnemyTheNextBreaksItForItsScoreAndAtOneEnemyLeftTheLastClipPlays()
+    {
+        Load("level_103_10");
+        var (enemy, tough) = (Find("enemy"), GameObject.FindGameObjectsWithTag("enemy")[1]);
+        Assert.False(Find("lastAnimation").animation.isPlaying);
+        Turn(15);
+        Fire();
+        Engine.Wait(2.5f);
+        Assert.Equal("enemyCracked", tough.renderer.material.name);
+        Assert.True(tough.renderer.enabled);
+        Assert.False(Find("enemyMarker").particleSystem.enableEmission);
+        Engine.Wait(2.5f);
+        Turn(-15);
+        Fire();
+        Engine.Wait(2.5f);
+        Assert.False(enemy.renderer.enabled);
+        Assert.Equal(1000, PlayerPrefs.GetInt("levelScore"));
+        Assert.True(enemy.particleEmitter.particleCount > 0);
+        Assert.Contains(log, l => l.StartsWith("sound: enemyBreak"));
+        Engine.Wait(5);
+        Assert.False(enemy);
+        Assert.True(Find("lastAnimation").animation["level_103_10_2"].enabled);
+        Assert.False(Find("endGameMenuBackground").activeSelf);
+    }
+
+    // Job 17: the end of the level, won; each full progress bar grants a credit and a level.
+    [Fact]
+    public void TheLastEnemyGoneWinsTheLevelUnlocksTheNextCountsTheScoreAndUnusedShotsAndAFullBarGrantsACredit()
+    {
+        PlayerPrefs.SetInt("cumulativeScore", 19500);
+        Load("level_1_1");
+        Fire();
+        Engine.Wait(6);
+        Assert.Equal(1, PlayerPrefs.GetInt("level_1_2_playable"));
+        Assert.True(Find("endGameMenuBackground").activeSelf && Find("headerComplete").activeSelf && Find("next").activeSelf && Find("menuOpacity").activeSelf);
+        Assert.False(Find("headerFailed").activeSelf || Find("fireIcon").activeSelf);
+        Assert.Contains("sound: win (volume 1)", log);
+        Assert.Contains("sound: progress (volume 1)", log);
+        Engine.Wait(4);
+        Assert.Equal("3000", Get<TextMesh>("scoreValue").text);
+        Assert.Equal((6, 2, 2500), (PlayerPrefs.GetInt("credits"), PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("cumulativeScore")));
+        Assert.Equal(("2", "6"), (Get<TextMesh>("playerLevel").text, Get<endGameCoinScript>("endGameCoin").text1.text));
+        Assert.Contains("sound: coinAdd (volume 1)", log);
+        Assert.Equal(2500f / 40000 * 0.6585692f, Find("progressBar").transform.localScale.x, 4);
+        Assert.Equal((3000, 23), (PlayerPrefs.GetInt("level_1_1__highScore"), PlayerPrefs.GetInt("level_1_1_percentage")));
+        Assert.True(Find("star").activeSelf);
+        Engine.Click(Find("next"));
+        Engine.Wait(0.7f);
+        Assert.Equal("level_1_2", Application.loadedLevelName);
+        Assert.Contains("scene: loadingscreen", log);
+    }
+
+    // Job 18: the in-level menu.
+    [Fact]
+    public void TheMenuOpensItsTabsTurnInAndBackWithClicksBlockedResumeClosesItAndExitGoesToTheMainMenu()
+    {
+        Load("level_1_1");
+        Engine.Click(Find("menuButton"));
+        Engine.Wait(0.6f);
+        Assert.True(Find("menuBackground").activeSelf && Find("menuOpacity").activeSelf);
+        foreach (var tab in new[] { "help", "options", "shop" })
+        {
+            Engine.Click(Find(tab));
+            Engine.Step();
+            Assert.True(Find(tab + "Tab").activeSelf && Find("disableClicksAnchor").activeSelf);
+            Assert.True(Find("menuBackground").animation["menuRotate"].enabled);
+            Engine.Wait(1.1f);
+            Assert.False(Find("disableClicksAnchor").activeSelf);
+            Engine.Click(Find(tab + "Back"));
+            Engine.Step();
+            Assert.True(Find("menuBackground").animation["menuRotateBack"].enabled && Find("disableClicksAnchor").activeSelf);
+            Engine.Wait(1.1f);
+            Assert.False(Find(tab + "Tab").activeSelf || Find("disableClicksAnchor").activeSelf);
+        }
+        Engine.Click(Find("resume"));
+        Engine.Step();
+        Assert.False(Find("menuBackground").activeSelf || Find("menuOpacity").activeSelf);
+        Engine.Click(Find("menuButton"));
+        Engine.Click(Find("exitToMenu"));
+        Engine.Wait(0.6f);
+        Assert.Equal(1, PlayerPrefs.GetInt("menuFromGame"));
+        Assert.Equal("mainMenu", Application.loadedLevelName);
+    }
+
+    // Job 19: the bonus shots.
+    [Fact]
+    public void TheMagicButtonOffersThreeBonusShotsAndOneBoughtWithACreditBecomesTheNextShotArmedFirst()
+    {
+        Load("level_1_1");
+        Engine.Click(Find("magicButton"));
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("bonusShotButton").Length);
+        Assert.True(Find("coin").activeSelf && Find("opacity").activeSelf && Find("bonusShotAnchor").renderer.enabled);
+        Engine.Step();
+        Assert.Equal("5", Get<TextMesh>("coin/coinText1").text);
+        Engine.Click(Find("bonusShotAnchor"));
+        Engine.Step();
+        Assert.Empty(GameObject.FindGameObjectsWithTag("bonusShotButton"));
+        Assert.False(Find("coin").activeSelf || Find("opacity").activeSelf);
+        Engine.Click(Find("magicButton"));
+        Engine.Step();
+        Engine.Click(Find("bombButton(Clone)"));
+        Engine.Click(Find("gravityShotButton(Clone)"));
+        Engine.Click(Find("bonusShotAnchor"));
+        Assert.Equal((4, "4"), (PlayerPrefs.GetInt("credits"), Get<TextMesh>("coin/coinText1").text));
+        Assert.True(Find("opacity").activeSelf);
+        Engine.Wait(2.2f);
+        Assert.Equal(4, GameObject.FindGameObjectsWithTag("shotIcon").Length);
+        Assert.False(Find("opacity").activeSelf || Find("coin").activeSelf);
+        Assert.True(Find("bombDummy").activeSelf);
+        Engine.Wait(1);
+        Fire();
+        Engine.Wait(0.3f);
+        Assert.NotNull(Engine.Find("bomb(Clone)"));
+    }
+
+    [Fact]
+    public void NoShotLeavesAtMinimumPowerOrFromAPullOffTheFireIconWhichTurnsTheCatapultInstead()
+    {
+        Load("level_1_1");
+        Fire(0);
+        Drag(740, 300, 0, -200);
+        Engine.Wait(1);
+        Assert.DoesNotContain("sound: fire (volume 1)", log);
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("shotIcon").Length);
+        Assert.Equal(8.33f, Find("podstava").transform.localEulerAngles.x, 2);
+    }
+
+    [Fact]
+    public void TheAimStopsAtNinetyDegreesEitherSideAndFifteenUpOrDown()
+    {
+        Load("level_1_1");
+        var aim = Find("podstava").transform;
+        for (int i = 0; i < 4; i++) Drag(790, 300, -780, 0);
+        Drag(400, 10, 0, 580);
+        Assert.Equal(new Vector3(345, 270, 0).ToString(), aim.localEulerAngles.ToString());
+        for (int i = 0; i < 8; i++) Drag(10, 300, 780, 0);
+        Drag(400, 590, 0, -580);
+        Drag(400, 590, 0, -580);
+        Assert.Equal(new Vector3(15, 90, 0).ToString(), aim.localEulerAngles.ToString());
+    }
+
+    [Fact]
+    public void ABlockHitTooSoftlySoundsButKeepsItsHealth()
+    {
+        Load("level_1_1");
+        Fire(30);
+        Engine.Wait(3);
+        Assert.Contains(log, l => l.StartsWith("sound: impact"));
+        Assert.Equal("nearBlock", Find("nearBlock").renderer.material.name);
+        Engine.Wait(5);
+        Assert.True(Find("nearBlock").renderer.enabled);
+        Assert.Equal(0, PlayerPrefs.GetInt("levelScore"));
+    }
+
+    // Job 17, lost: the last shot settled, the fail menu credits a tenth of the score, a quarter on a replay.
+    [Theory]
+    [InlineData(0, 200)]
+    [InlineData(1, 500)]
+    public void AfterTheLastShotSettlesTheFailMenuOpensCreditingPartOfTheScore(int highScore, int credited)
+    {
+        PlayerPrefs.SetInt("level_1_1__highScore", highScore);
+        Load("level_1_1");
+        Turn(-15);
+        for (int shot = 0; shot < 3; shot++)
+        {
+            Fire(shot == 0 ? 200 : 100);
+            Engine.Wait(shot < 2 ? 5 : 2);
+        }
+        Assert.False(Find("endGameMenuBackground").activeSelf);
+        Engine.Wait(3);
+        Assert.True(Find("headerFailed").activeSelf);
+        Assert.False(Find("headerComplete").activeSelf || Find("next").activeSelf);
+        Assert.Contains("sound: fail (volume 1)", log);
+        Engine.Wait(2.5f);
+        Assert.Equal(("2000", credited), (Get<TextMesh>("scoreValue").text, PlayerPrefs.GetInt("cumulativeScore")));
+        Assert.Equal(0, PlayerPrefs.GetInt("level_1_2_playable"));
+    }
+
+    [Fact]
+    public void ReflectionsAndFracturingChangedInALevelShowTheRestartWindowWhichAClickOrFiveSecondsHide()
+    {
+        Load("level_1_1");
+        Engine.Click(Find("menuButton"));
+        Engine.Step();
+        Engine.Click(Find("options"));
+        Engine.Step();
+        Engine.Click(Find("fracturingAnchor"));
+        Assert.True(Find("restartNeeded").activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("fracturing"));
+        Engine.Click(Find("restartNeeded"));
+        Engine.Click(Find("demageAnchor"));
+        Assert.False(Find("restartNeeded").activeSelf);
+        Engine.Click(Find("reflectionsAnchor"));
+        Assert.True(Find("restartNeeded").activeSelf);
+        Engine.Wait(5.1f);
+        Assert.False(Find("restartNeeded").activeSelf);
+    }
+
+    [Fact]
+    public void ABonusShotWithNoCreditsOpensTheShopInstead()
+    {
+        Load("level_1_1", credits: 0);
+        Engine.Click(Find("magicButton"));
+        Engine.Step();
+        Engine.Click(Find("bombButton(Clone)"));
+        Engine.Wait(0.7f);
+        Assert.True(Find("shopTab").activeSelf && Find("menuOpacity").activeSelf && Find("indicatorCoin").activeSelf);
+        Assert.False(Find("opacity").activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("credits"));
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("shotIcon").Length);
+        Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void TheBombExplodesFiveSecondsInIntoFragmentsAndShakesTheCamera()
+    {
+        Load("level_2_1");
+        Fire(100);
+        Engine.Wait(4);
+        var camera = Find("mainCamera").transform;
+        var still = camera.position;
+        while (!log.Any(l => l.StartsWith("sound: bombExplosion"))) Engine.Step();
+        Engine.Step();
+        Assert.InRange(Vector3.Distance(still, camera.position), 0.001f, 1);
+        Assert.Equal(12, ((MeshFilter[])Object.FindObjectsOfType(typeof(MeshFilter))).Count(f => f.name.StartsWith("Triangle")));
+        Assert.DoesNotContain(log, l => l.StartsWith("Error") || l.StartsWith("Exception"));
+    }
 }
