@@ -211,16 +211,18 @@ public class Level
         (explosive.impactSounds, explosive.destroySound) = (Parts.Sounds("impact"), Parts.Sounds("explosion"));
         Body(l.explosiveBlock);
         Block("woodBlock3", new Vector3(13.5f, 1, 18), 2, 500, l, damageText);
-        l.enemy = Enemy(new Vector3(0, 1, 20.5f), 10, l, damageText);
+        l.enemy = Enemy("enemy", new Vector3(0, 1, 20.5f), 10, l, damageText);
         if (sceneName == "level_103_10")
         {
-            l.toughEnemy = Enemy(new Vector3(5.4f, 1, 20), 20, l, damageText);
+            l.toughEnemy = Enemy("toughEnemy", new Vector3(5.4f, 1, 20), 20, l, damageText);
             l.lastAnimation = Parts.Obj("lastAnimation");
             Parts.Anim(l.lastAnimation, ("level_103_10_2", 3));
             Parts.Add<lastAnimationScript>(l.lastAnimation);
         }
 
-        // The in-level menu: its tabs turn in from the items and back, blocking clicks meanwhile.
+        // The in-level menu: its tabs turn in from the items and back, blocking clicks meanwhile. It
+        // plays a short opening clip when shown, so that its items have started before the bonus
+        // coin's shop link (which waits for the clip) reaches them.
         l.menuBackground = Parts.Obj("menuBackground", null, new Vector3(0, 50, -99.5f));
         Parts.Anim(l.menuBackground, ("menuOpen", 0.5f), ("menuRotate", 1), ("menuRotateBack", 1)).playAutomatically = true;
         Parts.Audio(l.menuBackground);
@@ -432,9 +434,10 @@ public class Level
         return go;
     }
 
-    static GameObject Enemy(Vector3 at, float health, Level l, GameObject damageText)
+    /// <summary>An enemy of the health (a hit faster than 10 takes its speed off), with its marker.</summary>
+    static GameObject Enemy(string name, Vector3 at, float health, Level l, GameObject damageText)
     {
-        var go = Parts.Block("enemy", l.blocksAnchor, at, new Vector3(2, 2, 2), "enemy", 10);
+        var go = Parts.Block(name, l.blocksAnchor, at, new Vector3(2, 2, 2), "enemy", 10);
         var marker = Parts.Obj("enemyMarker", go, new Vector3(0, 1, 0));
         Parts.Particles(marker);
         Parts.Add<enemyMarkerScript>(marker);

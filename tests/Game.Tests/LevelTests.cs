@@ -176,7 +176,7 @@ public class LevelTests : GameTest
     public void AHardHitCracksAnEnemyTheNextBreaksItForItsScoreAndAtOneEnemyLeftTheLastClipPlays()
     {
         Load("level_103_10");
-        var (enemy, tough) = (Find("enemy"), GameObject.FindGameObjectsWithTag("enemy")[1]);
+        var (enemy, tough) = (Find("enemy"), Find("toughEnemy"));
         Assert.False(Find("lastAnimation").animation.isPlaying);
         Turn(15);
         Fire();
