@@ -189,7 +189,7 @@ public class Level
         (spawn.bomb, spawn.bombDummy, spawn.bombIcon) = (l.bomb, Dummy("bomb", l), Icon("bomb"));
         (spawn.gravityShot, spawn.gravityShotDummy, spawn.gravityShotIcon) = (l.gravityShot, Dummy("gravityShot", l), Icon("gravityShot"));
         (spawn.rainbowShot, spawn.rainbowShotDummy, spawn.rainbowShotIcon) = (l.rainbowShot, Dummy("rainbowShot", l), Icon("rainbowShot"));
-        spawn.projectileArray = sceneName == "level_1_2" ? new[] { l.chain, l.burst, l.stone }
+        spawn.projectileArray = sceneName == "level_1_2" ? new[] { l.chain, l.burst, l.gravityShot, l.rainbowShot }
             : sceneName == "level_2_1" ? new[] { l.bomb, l.gravityShot, l.rainbowShot } : new[] { l.stone, l.stone, l.stone };
         c.projectileSpawn = l.projectileSpawn;
 

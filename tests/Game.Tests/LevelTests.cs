@@ -27,8 +27,8 @@ public class LevelTests : GameTest
     /// <summary>Pulls the fire icon down: 200 pixels give half power (7000).</summary>
     static void Fire(float pull = 200) => Drag(740, 540, 0, -pull);
 
-    /// <summary>Turns the catapult by dragging off the fire icon: 32 pixels a degree.</summary>
-    static void Turn(float degrees) => Drag(degrees > 0 ? 100 : 700, 300, degrees * 32, 0);
+    /// <summary>Turns the catapult by dragging off the fire icon: 32 pixels a degree, up to 22 in one drag.</summary>
+    static void Turn(float degrees) => Drag(degrees > 0 ? 40 : 760, 300, degrees * 32, 0);
 
     static T Get<T>(string path) where T : Component => Find(path).GetComponent<T>();
 
@@ -81,7 +81,7 @@ public class LevelTests : GameTest
 
     // Job 13: the special shots.
     [Fact]
-    public void TheChainsLinksCarryThePacksMotionAndTheBurstsSevenPelletsGoWithTheirPack()
+    public void TheChainCarriesThePacksMotionTheBurstsSevenPelletsGoTheGravityShotLiftsBlocksAndTheRainbowClearsThem()
     {
         Load("level_1_2");
         Fire(100);
@@ -101,6 +101,25 @@ public class LevelTests : GameTest
         Engine.Wait(3);
         Assert.Empty(Object.FindObjectsOfType(typeof(burstPelletScript)));
         Assert.Null(Engine.Find("burstPack(Clone)"));
+        // The gravity shot breaks the first wooden block, lifts the one behind it and drops it.
+        Engine.Wait(1);
+        var block = Find("woodBlock2");
+        Turn(-15);
+        Fire();
+        Engine.Wait(6);
+        Assert.True(block.transform.position.y > 2);
+        Assert.True(Find("gravityShot(Clone)").rigidbody.angularVelocity.y > 30);
+        Engine.Wait(3);
+        Assert.Equal(1, block.transform.position.y, 3);
+        // The rainbow strikes the ground by it: it flashes, and at 4 s it goes for 0.3 of its score.
+        Engine.Wait(3);
+        Turn(-5);
+        Fire();
+        Engine.Wait(3);
+        Assert.True(block.particleEmitter.emit);
+        Engine.Wait(4);
+        Assert.Null(block.collider);
+        Assert.Equal(2000 + 3000, PlayerPrefs.GetInt("levelScore"));
         Assert.DoesNotContain(log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
     }
 
@@ -160,8 +179,8 @@ public class LevelTests : GameTest
         Assert.False(text);
         Engine.Wait(4);
         Assert.False(block);
-        Turn(23.125f);
-        Turn(23.125f);
+        Turn(23);
+        Turn(23);
         Fire();
         Engine.Wait(2.4f);
         Assert.Equal(2400, PlayerPrefs.GetInt("levelScore"));
