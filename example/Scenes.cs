@@ -11,5 +11,7 @@ public static class Scenes
         Engine.AddScene("credits", Story.Credits);
         Engine.AddScene("free_outro", Story.FreeOutro);
         Engine.AddScene("premium_outro", Story.PremiumOutro);
+        foreach (var name in new[] { "level_1_1", "level_1_2", "level_2_1", "level_3_10", "level_101_1", "level_103_10" })
+            Engine.AddScene(name, () => Level.Build(name));
     }
 }
