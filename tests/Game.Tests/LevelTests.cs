@@ -271,8 +271,8 @@ public class LevelTests : GameTest
         Assert.False(Find("menuBackground").activeSelf || Find("menuOpacity").activeSelf);
         Engine.Click(Find("menuButton"));
         Engine.Click(Find("exitToMenu"));
-        Engine.Wait(0.6f);
         Assert.Equal(1, PlayerPrefs.GetInt("menuFromGame"));
+        Engine.Wait(0.6f);
         Assert.Equal("mainMenu", Application.loadedLevelName);
     }
 
