@@ -479,7 +479,7 @@ namespace UnityEngine
             for (var t = from.GetType(); t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool saved = !script || t == typeof(Behaviour) || f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0 || f.GetCustomAttribute<SerializeField>() != null;
+                    bool saved = !script || t == typeof(Behaviour) || f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) || f.GetCustomAttribute<SerializeField>() != null;
                     if (saved && !(t == typeof(MonoBehaviour))) f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             to.OnCopied();
