@@ -11,7 +11,9 @@ public static class Scenes
         Engine.AddScene("credits", Story.Credits);
         Engine.AddScene("free_outro", Story.FreeOutro);
         Engine.AddScene("premium_outro", Story.PremiumOutro);
+        foreach (var name in new[] { "tutorial_1_1", "tutorial_1_2" })
+            Engine.AddScene(name, () => Tutorial.Build(name));
         foreach (var name in new[] { "level_1_1", "level_1_2", "level_2_1", "level_3_10", "level_101_1", "level_103_10" })
-            Engine.AddScene(name, () => Level.Build(name));
+            Engine.AddScene(name, name == "level_1_2" ? Tutorial.RatedLevel : () => Level.Build(name));
     }
 }

@@ -22,8 +22,7 @@ public class MainMenuTests : GameTest
     static GameObject Child(string path, string child) => Find(path).transform.Find(child).gameObject;
     static AudioSource Music => GameObject.FindGameObjectWithTag("musicPlayer").audio;
 
-    // The scene was loaded, or asked for when the build settings don't hold it yet.
-    bool Reached(string scene) => log.Contains("scene: " + scene) || log.Any(l => l.Contains($"Level '{scene}'"));
+    bool Reached(string scene) => log.Contains("scene: " + scene);
     void NoErrors() => Assert.DoesNotContain(log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
 
     // Job 1

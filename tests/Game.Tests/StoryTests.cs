@@ -12,12 +12,8 @@ public class StoryTests : GameTest
 {
     readonly List<string> captions = new List<string>();
 
-    /// <summary>
-    /// The scenes loaded, in order. Until the level scenes are in the build settings, a level's load
-    /// shows as the engine's refusal to load it, read here as its load.
-    /// </summary>
-    string[] Loads() => log.Select(l => l.StartsWith("Error: Level '") ? "scene: " + l.Split('\'')[1] : l)
-        .Where(l => l.StartsWith("scene: ")).ToArray();
+    /// <summary>The scenes loaded, in order.</summary>
+    string[] Loads() => log.Where(l => l.StartsWith("scene: ")).ToArray();
 
     /// <summary>Runs frames until the scene's caption reads text or another scene loads, noting each new caption.</summary>
     void Until(string text)
