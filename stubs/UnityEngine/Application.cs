@@ -26,7 +26,6 @@ namespace UnityEngine
         public static int width { get; internal set; } = 800;
         public static int height { get; internal set; } = 600;
         public static int sleepTimeout { get; set; }
-        public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
     }
 
     public static class Input
@@ -45,8 +44,8 @@ namespace UnityEngine
     public static class QualitySettings
     {
         public static int antiAliasing { get; set; }
-        public static int qualityLevel { get; private set; }
-        public static void SetQualityLevel(int index) => qualityLevel = index;
+        static int level;
+        public static void SetQualityLevel(int index) => level = index;
     }
 
     public static class GUI
@@ -62,7 +61,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName { get; internal set; }
-        public static int loadedLevel { get; internal set; } = -1;
 
         /// <summary>Loads the scene at the end of the frame, if the build settings hold it.</summary>
         public static void LoadLevel(string name)

@@ -45,7 +45,6 @@ namespace UnityEngine
             foreach (var go in world.ToList())
                 if (go.transform.parent == null && go.inScene && !go.keptOnLoad) DestroyNow(go);
             Application.loadedLevelName = name;
-            Application.loadedLevel = index;
             levelLoadTime = Time.time;
             Write("scene: " + name);
             Build(scenes[index].build);
@@ -86,7 +85,7 @@ namespace UnityEngine
             pendingLoad = null; frame = 0; levelLoadTime = 0; Time.time = 0; Time.timeScale = 1;
             pendingMouse = Vector3.zero; pendingPressed = held = false; dragTarget = null;
             Input.mousePosition = Vector3.zero; Input.down = Input.up = false;
-            Application.loadedLevelName = null; Application.loadedLevel = -1;
+            Application.loadedLevelName = null;
             QuitRequested = false; AudioListener.volume = 1; GUI.enabled = true; QualitySettings.antiAliasing = 0;
             Screen.width = 800; Screen.height = 600; Physics.Clear();
             PlayerPrefs.Clear();
@@ -161,11 +160,7 @@ namespace UnityEngine
                 if (dragTarget) Send(dragTarget, "OnMouseDown", null, false, false);
             }
             else if (held && dragTarget && dragTarget.activeInHierarchy) Send(dragTarget, "OnMouseDrag", null, false, false);
-            if (Input.up)
-            {
-                if (dragTarget && dragTarget.activeInHierarchy) Send(dragTarget, "OnMouseUp", null, false, false);
-                dragTarget = null;
-            }
+            if (Input.up) dragTarget = null;
         }
 
         static IEnumerable<GUIElement> FindObjectsOfGui() =>
@@ -391,7 +386,6 @@ namespace UnityEngine
                 {
                     float due => Time.time >= due - 1e-4f,
                     WWW www => www.isDone,
-                    Coroutine other => other.done,
                     _ => true,
                 };
                 if (ready) Advance(co);

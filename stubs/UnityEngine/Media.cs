@@ -82,7 +82,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float depth, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
+        public float depth, fieldOfView = 60, nearClipPlane = 0.3f;
 
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.camera).FirstOrDefault(c => c && c.enabled);
 

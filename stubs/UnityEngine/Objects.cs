@@ -235,7 +235,6 @@ namespace UnityEngine
         static float Div(float a, float b) => Math.Abs(b) < 1e-6f ? a : a / b;
 
         public Transform root => parentRef == null ? this : parentRef.root;
-        public int childCount => children.Count;
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 position

@@ -8,28 +8,25 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force }
 
     [Flags]
     public enum RigidbodyConstraints
     {
         None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
     }
 
     public class Rigidbody : Component
     {
         public float mass = 1;
         public Vector3 velocity, angularVelocity;
-        public bool isKinematic, useGravity = true;
+        public bool isKinematic;
         public RigidbodyConstraints constraints;
         public float maxAngularVelocity = 7;
         public int solverIterationCount = 6;
         internal Vector3 force, torque;
 
-        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-        public void AddForce(Vector3 force, ForceMode mode) => this.force += mode == ForceMode.Force ? force : force * mass / Time.fixedDeltaTime;
-        public void AddRelativeForce(Vector3 force) => AddForce(transform.rotation * force);
+        public void AddRelativeForce(Vector3 force) => this.force += transform.rotation * force;
         public void AddTorque(Vector3 torque) => this.torque += torque;
         public void AddTorque(float x, float y, float z) => AddTorque(new Vector3(x, y, z));
         public void AddRelativeTorque(Vector3 torque) => AddTorque(transform.rotation * torque);
@@ -45,7 +42,7 @@ namespace UnityEngine
             float distance = away.magnitude;
             if (distance > explosionRadius) return;
             Vector3 direction = distance < 1e-4f ? Vector3.up : away / distance;
-            AddForce(direction * explosionForce * (1 - distance / explosionRadius), mode);
+            force += direction * explosionForce * (1 - distance / explosionRadius);
         }
     }
 
@@ -97,18 +94,13 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Rigidbody rigidbody { get; internal set; }
-        public Collider collider { get; internal set; }
         public Vector3 relativeVelocity { get; internal set; }
-        public Transform transform => gameObject.transform;
     }
 
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.rigidbody;
     }
 
     public static class Physics
@@ -133,7 +125,7 @@ namespace UnityEngine
                 if (constant && constant.enabled) rb.force += constant.force;
                 if (!rb.isKinematic)
                 {
-                    rb.velocity += rb.force / rb.mass * dt + (rb.useGravity ? gravity * dt : Vector3.zero);
+                    rb.velocity += rb.force / rb.mass * dt + gravity * dt;
                     rb.angularVelocity += rb.torque / rb.mass * dt;
                     if (rb.angularVelocity.magnitude > rb.maxAngularVelocity) rb.angularVelocity = rb.angularVelocity.normalized * rb.maxAngularVelocity;
                     var c = rb.constraints;
@@ -170,8 +162,8 @@ namespace UnityEngine
             foreach (var (a, b) in contacts)
             {
                 Vector3 va = Velocity(a, moved), vb = Velocity(b, moved);
-                Engine.Send(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject, rigidbody = b.rigidbody, collider = b, relativeVelocity = va - vb }, true, false);
-                Engine.Send(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, rigidbody = a.rigidbody, collider = a, relativeVelocity = vb - va }, true, false);
+                Engine.Send(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject, rigidbody = b.rigidbody, relativeVelocity = va - vb }, true, false);
+                Engine.Send(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, rigidbody = a.rigidbody, relativeVelocity = vb - va }, true, false);
             }
         }
 
@@ -230,7 +222,7 @@ namespace UnityEngine
                 if (miss || inside || near > best) continue;
                 best = near;
                 found = true;
-                hitInfo = new RaycastHit { point = origin + d * near, distance = near, collider = c };
+                hitInfo = new RaycastHit { point = origin + d * near, collider = c };
             }
             return found;
         }
