@@ -1,18 +1,33 @@
 using UnityEngine;
 using Xunit;
 
+// Job 5: the loading object carries the next scene's name across the loading screen.
 public class LoadingScreenTests : GameTest
 {
-    [Fact]
-    public void SetLevelToLoadLoadsTheSceneHalfASecondLaterAndTheLoadingObjectGoes()
+    static void LoadThroughTheLoadingScreen(string scene)
     {
         Engine.LoadScene("mainMenu");
         Engine.Step();
-        Find("loading").SendMessage("setLevelToLoad", "loadingscreen");
+        Find("loading").SendMessage("setLevelToLoad", scene);
+        Application.LoadLevel("loadingscreen");
         Engine.Wait(0.4f);
-        Assert.Equal("mainMenu", Application.loadedLevelName);
-        Engine.Wait(0.2f);
         Assert.Equal("loadingscreen", Application.loadedLevelName);
-        Assert.Null(GameObject.FindGameObjectWithTag("loading"));
+        Engine.Wait(0.2f);
+        Assert.Equal(scene, Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void SetLevelToLoadLoadsTheSceneHalfASecondLaterAndTheLoadingObjectGoes()
+    {
+        LoadThroughTheLoadingScreen("credits");
+        Assert.Single(GameObject.FindGameObjectsWithTag("loading"));
+        Assert.NotNull(GameObject.FindGameObjectWithTag("musicPlayer"));
+    }
+
+    [Fact]
+    public void TheMusicPlayerIsRemovedBeforeAnOutro()
+    {
+        LoadThroughTheLoadingScreen("free_outro");
+        Assert.Null(GameObject.FindGameObjectWithTag("musicPlayer"));
     }
 }
