@@ -22,5 +22,16 @@ public abstract class GameTest : IDisposable
 
     public void Dispose() => Engine.Log -= log.Add;
 
+    /// <summary>A press at (x, y), dragged by (dx, dy) pixels in the next frame and let go.</summary>
+    protected static void Drag(float x, float y, float dx, float dy)
+    {
+        Engine.Mouse(x, y, true);
+        Engine.Step();
+        Engine.Mouse(x + dx, y + dy, true);
+        Engine.Step();
+        Engine.Mouse(x + dx, y + dy, false);
+        Engine.Step();
+    }
+
     protected static GameObject Find(string path) => Engine.Find(path) ?? throw new Exception(path + " not found");
 }

@@ -13,17 +13,6 @@ public class LevelTests : GameTest
         Engine.Wait(1.1f);
     }
 
-    /// <summary>A press at (x, y), dragged by (dx, dy) pixels in the next frame and let go.</summary>
-    static void Drag(float x, float y, float dx, float dy)
-    {
-        Engine.Mouse(x, y, true);
-        Engine.Step();
-        Engine.Mouse(x + dx, y + dy, true);
-        Engine.Step();
-        Engine.Mouse(x + dx, y + dy, false);
-        Engine.Step();
-    }
-
     /// <summary>Pulls the fire icon down: 200 pixels give half power (7000).</summary>
     static void Fire(float pull = 200) => Drag(740, 540, 0, -pull);
 

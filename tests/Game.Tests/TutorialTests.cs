@@ -16,17 +16,6 @@ public class TutorialTests : GameTest
         Engine.Wait(1.1f);
     }
 
-    /// <summary>A press at (x, y), dragged by (dx, dy) pixels in the next frame and let go.</summary>
-    static void Drag(float x, float y, float dx, float dy)
-    {
-        Engine.Mouse(x, y, true);
-        Engine.Step();
-        Engine.Mouse(x + dx, y + dy, true);
-        Engine.Step();
-        Engine.Mouse(x + dx, y + dy, false);
-        Engine.Step();
-    }
-
     /// <summary>Runs frames until done, for up to 10 s of real time (a vote goes over the network).</summary>
     static void Until(Func<bool> done)
     {
