@@ -222,30 +222,31 @@ public class Level
 
         // The in-level menu: its tabs turn in from the items and back, blocking clicks meanwhile. It
         // plays a short opening clip when shown, so that its items have started before the bonus
-        // coin's shop link (which waits for the clip) reaches them.
+        // coin's shop link (which waits for the clip) reaches them. The items stand in a column on
+        // the left, each tab's in its own column to the right; the click blocker stands before them.
         l.menuBackground = Parts.Obj("menuBackground", null, new Vector3(0, 50, -99.5f));
         Parts.Anim(l.menuBackground, ("menuOpen", 0.5f), ("menuRotate", 1), ("menuRotateBack", 1)).playAutomatically = true;
         Parts.Audio(l.menuBackground);
-        var blocker = Parts.Obj("disableClicksAnchor", l.menuBackground);
+        var blocker = Blocker("disableClicksAnchor", l.menuBackground, -0.1f);
         Parts.Add<disableMenuClicksScript>(blocker);
         blocker.SetActive(false);
-        l.menuItems = Parts.Obj("menuItems", l.menuBackground);
-        var resume = Parts.Add<resumeScript>(Parts.Obj("resume", l.menuItems));
+        l.menuItems = Parts.Obj("menuItems", l.menuBackground, new Vector3(-0.2f, 0, 0));
+        var resume = Parts.Add<resumeScript>(Button("resume", l.menuItems, 0, 0.12f));
         (resume.menuBackground, resume.menuOpacityTexture, resume.opacityTexture) = (l.menuBackground, l.menuOpacity.guiTexture, l.opacity.guiTexture);
-        Parts.Add<exitToMenuScript>(Parts.Obj("exitToMenu", l.menuItems));
+        Parts.Add<exitToMenuScript>(Button("exitToMenu", l.menuItems, 0, 0.06f));
         l.helpTab = Parts.Obj("helpTab", l.menuBackground);
-        l.optionsTab = Parts.Obj("optionsTab", l.menuBackground);
-        l.shopTab = Parts.Obj("shopTab", l.menuBackground);
-        var help = Parts.Add<helpScript>(Parts.Obj("help", l.menuItems));
+        l.optionsTab = Parts.Obj("optionsTab", l.menuBackground, new Vector3(0.12f, 0, 0));
+        l.shopTab = Parts.Obj("shopTab", l.menuBackground, new Vector3(0.24f, 0, 0));
+        var help = Parts.Add<helpScript>(Button("help", l.menuItems, 0, 0));
         (help.menuBackground, help.helpTab, help.disableClicksAnchor) = (l.menuBackground, l.helpTab, blocker);
-        var options = Parts.Add<optionsScript>(Parts.Obj("options", l.menuItems));
+        var options = Parts.Add<optionsScript>(Button("options", l.menuItems, 0, -0.06f));
         (options.menuBackground, options.optionsTab, options.disableClicksAnchor) = (l.menuBackground, l.optionsTab, blocker);
-        l.shopButton = Parts.Obj("shop", l.menuItems);
+        l.shopButton = Button("shop", l.menuItems, 0, -0.12f);
         var shop = Parts.Add<shopButtonScript>(l.shopButton);
         (shop.menuBackground, shop.shopTab, shop.disableClicksAnchor) = (l.menuBackground, l.shopTab, blocker);
         foreach (var tab in new[] { l.helpTab, l.optionsTab, l.shopTab })
         {
-            var back = Parts.Add<menuBackScript>(Parts.Obj(tab.name.Replace("Tab", "Back"), tab));
+            var back = Parts.Add<menuBackScript>(Button(tab.name.Replace("Tab", "Back"), tab, 0, -0.15f));
             (back.menuBackground, back.thisTab, back.disableClicksAnchor, back.menuRotateSound) = (l.menuBackground, tab, blocker, Parts.Sound("menuRotate"));
         }
         var levelHelp = Parts.Obj("levelHelp", l.helpTab);
@@ -258,24 +259,26 @@ public class Level
         (pictures.picture, pictures.pictures) = (picture, new[] { Parts.Tex("helpAim"), Parts.Tex("helpShots") });
         for (int i = -1; i < 2; i++)
         {
-            var item = Parts.Add<helpLevelItemScript>(Parts.Obj(i < 0 ? "helpItemBack" : "helpItem" + i, i < 0 ? pictureAnchor : helpItems));
+            var item = Parts.Add<helpLevelItemScript>(Button(i < 0 ? "helpItemBack" : "helpItem" + i, i < 0 ? pictureAnchor : helpItems, 0, 0.1f - 0.05f * (i + 1)));
             (item.menuAnchor, item.helpAnchor, item.pictureAnchor, item.menuItemsAnchor, item.pictureIndex) = (levelHelp, l.helpTab, pictureAnchor, helpItems, i);
         }
         pictureAnchor.SetActive(false);
-        l.restartNeeded = Parts.Obj("restartNeeded", null, new Vector3(0, 50, -99.4f));
+        // The restart-needed window shows over the options' column.
+        l.restartNeeded = Blocker("restartNeeded", null, -99.55f, 0.12f, 50, 0.12f);
         Parts.Add<restartNeededScript>(l.restartNeeded);
         l.restartNeeded.SetActive(false);
+        float y = 0.2f;
         foreach (var name in new[] { "reflectionsAnchor", "demageAnchor", "fracturingAnchor", "qualityAnchor" })
         {
-            var option = Parts.Obj(name, l.optionsTab);
+            var option = Button(name, l.optionsTab, 0, y -= 0.05f);
             var indicator = Parts.Obj("indicator", option);
             Parts.Show(indicator, Parts.Mat("off"));
             var o = Parts.Add<optionButtonScript>(option);
             (o.indicator, o.indicatorMaterial, o.restartNeededWindow) = (indicator, new[] { Parts.Mat("off"), Parts.Mat("on") }, l.restartNeeded);
         }
-        var music = Parts.Add<musicScript>(Parts.Obj("music", l.optionsTab));
+        var music = Parts.Add<musicScript>(Button("music", l.optionsTab, 0, -0.05f));
         (music.musicOn, music.musicOff) = (Parts.Obj("musicOn", music.gameObject), Parts.Obj("musicOff", music.gameObject));
-        var sound = Parts.Add<soundScript>(Parts.Obj("sound", l.optionsTab));
+        var sound = Parts.Add<soundScript>(Button("sound", l.optionsTab, 0, -0.1f));
         (sound.soundOn, sound.soundOff) = (Parts.Obj("soundOn", sound.gameObject), Parts.Obj("soundOff", sound.gameObject));
         foreach (var tab in new[] { l.helpTab, l.optionsTab, l.shopTab }) tab.SetActive(false);
         l.menuBackground.SetActive(false);
@@ -342,18 +345,19 @@ public class Level
         Parts.Show(l.star, Parts.Mat("star"));
         l.headerFailed = Parts.Obj("headerFailed", l.endGameMenuBackground);
         l.headerComplete = Parts.Obj("headerComplete", l.endGameMenuBackground);
-        l.nextLevel = Parts.Obj("next", l.endGameMenuBackground);
-        l.restart = Parts.Obj("restart", l.endGameMenuBackground);
-        l.exit = Parts.Obj("exit", l.endGameMenuBackground);
+        l.nextLevel = Button("next", l.endGameMenuBackground, 0, -0.15f);
+        l.restart = Parts.Obj("restart", l.endGameMenuBackground, new Vector3(-0.15f, -0.15f, 0));
+        l.exit = Button("exit", l.endGameMenuBackground, 0.15f, -0.15f);
         Parts.Add<exitToMenuScript>(l.exit);
-        l.congrats = Parts.Obj("congrats", l.endGameMenuBackground);
+        l.congrats = Button("congrats", l.endGameMenuBackground, 0, -0.15f);
         Parts.Add<congratsScript>(l.congrats).congratsText = Parts.Text(Parts.Obj("congratsText", l.congrats));
         var next = Parts.Add<nextLevelScript>(l.nextLevel);
         (next.restartAnchor, next.exitAnchor, next.congratsAnchor) = (l.restart, l.exit, l.congrats);
         l.playerLevel = Parts.Obj("playerLevel", l.endGameMenuBackground);
         Parts.Text(l.playerLevel);
         Parts.Add<playerLevelScript>(l.playerLevel);
-        l.disableClicks = Parts.Obj("disableClicks", l.endGameMenuBackground);
+        // The click blocker stands before the menu's buttons, behind the rating panel of level_1_2.
+        l.disableClicks = Blocker("disableClicks", l.endGameMenuBackground, -0.02f);
         Parts.Add<disableMenuClicksScript>(l.disableClicks);
         (end.endGameMenuBackground, end.menuBackground, end.bonusShotAnchor, end.disableClicks, end.coin, end.progressBar, end.star) =
             (l.endGameMenuBackground, l.menuBackground, l.bonusShotAnchor, l.disableClicks, l.endGameCoin, l.progressBar, l.star);
@@ -361,7 +365,7 @@ public class Level
             (l.projectileSpawn, l.fireIcon, l.menuButton, l.magicButton, l.reloadButton, l.blocksAnchor);
         (end.headerFailed, end.headerComplete, end.nextLevel, end.playerLevel) = (Parts.Text(l.headerFailed, "Level failed"), Parts.Text(l.headerComplete, "Level complete"), l.nextLevel, l.playerLevel);
         (end.particleEffect, end.failSound, end.winSound) = (Parts.Particles(Parts.Obj("particleEffect", l.endGameMenuBackground)), Parts.Sound("fail", 2), Parts.Sound("win", 2));
-        foreach (var go in new[] { l.star, l.headerFailed, l.headerComplete, l.nextLevel, l.restart, l.exit, l.congrats, l.endGameMenuBackground }) go.SetActive(false);
+        foreach (var go in new[] { l.star, l.headerFailed, l.headerComplete, l.nextLevel, l.congrats, l.endGameMenuBackground }) go.SetActive(false);
 
         l.loading = Parts.Loading();
         l.genericSoundPlayer = Parts.GenericSoundPlayer().gameObject;
@@ -377,6 +381,22 @@ public class Level
         Parts.Show(go, Parts.Mat(go.name));
         if (solid) go.AddComponent<BoxCollider>();
         go.AddComponent<Rigidbody>().mass = mass;
+        return go;
+    }
+
+    /// <summary>A button of the menus before the GUI 3D camera: an object with a small box collider.</summary>
+    static GameObject Button(string name, GameObject parent, float x, float y)
+    {
+        var go = Parts.Obj(name, parent, new Vector3(x, y, 0));
+        go.AddComponent<BoxCollider>().size = new Vector3(0.08f, 0.03f, 0.01f);
+        return go;
+    }
+
+    /// <summary>A thin box before the buttons, at that depth, that takes the clicks on them while it shows.</summary>
+    static GameObject Blocker(string name, GameObject parent, float z, float x = 0, float y = 0, float width = 1)
+    {
+        var go = Parts.Obj(name, parent, new Vector3(x, y, z));
+        go.AddComponent<BoxCollider>().size = new Vector3(width, 0.6f, 0.005f);
         return go;
     }
 
@@ -404,6 +424,7 @@ public class Level
     {
         var go = Engine.Prefab(name);
         go.tag = "bonusShotButton";
+        go.transform.localScale = Vector3.one * 0.3f;
         Parts.Show(go, Parts.Mat(name));
         go.AddComponent<BoxCollider>();
         Parts.Add<bonusShotScript>(go).bonusProjectileType = shot;

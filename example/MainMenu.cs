@@ -16,9 +16,10 @@ public static class MainMenu
         Parts.Anim(camera, ("menuCameraAnimation1", 3), ("menuCameraLevels", 2), ("menuCameraOptions", 2), ("menuCameraHelp", 2),
             ("menuCameraShop", 2), ("menuCameraCredits", 2), ("goToShop", 2));
         var cameraScript = Parts.Add<mainCameraMenuScript>(camera);
-        cameraScript.introPosition = Parts.Obj("introPosition", null, new Vector3(0, 30, -100)).transform;
+        // Its places stand far enough back that every screen is in its view, and a click meets its button, not a neighbour.
+        cameraScript.introPosition = Parts.Obj("introPosition", null, new Vector3(0, 30, -220)).transform;
         cameraScript.introPosition.rotation = Quaternion.Euler(20, 0, 0);
-        cameraScript.defaultPosition = Parts.Obj("defaultPosition", null, new Vector3(0, 10, -80)).transform;
+        cameraScript.defaultPosition = Parts.Obj("defaultPosition", null, new Vector3(0, 10, -200)).transform;
 
         Parts.Add<globalOptionsScript>(Parts.Obj("globalOptions"));
         Parts.Add<develOptionsScript>(Parts.Obj("develOptions"));

@@ -105,14 +105,27 @@ namespace UnityEngine
             Step(Math.Max(frames, 1));
         }
 
-        /// <summary>A click on target: OnMouseDown to its scripts, when it is active and its collider or GUI element, if any, is enabled.</summary>
+        /// <summary>
+        /// A press where the active target shows: an enabled GUI element takes it; else OnMouseDown goes to the nearest enabled
+        /// collider on the ray from the enabled camera of highest depth that has the target in front of it, through the centre
+        /// of the target's collider: the target, or what stands in front of it. Without either, nothing takes it.
+        /// </summary>
         public static void Click(GameObject target)
         {
             if (!target || !target.activeInHierarchy) return;
-            var collider = target.collider;
             var gui = target.GetComponent<GUIElement>();
-            if (collider && !collider.enabled || gui && !gui.enabled) return;
-            Send(target, "OnMouseDown", null, false, false);
+            if (gui)
+            {
+                if (gui.enabled) Send(target, "OnMouseDown", null, false, false);
+                return;
+            }
+            if (!target.collider) return;
+            var (min, max) = target.collider.Box();
+            Vector3 centre = (min + max) / 2;
+            var camera = SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>())
+                .Where(c => c.enabled && Vector3.Dot(centre - c.transform.position, c.transform.forward) > 0).OrderByDescending(c => c.depth).FirstOrDefault();
+            if (camera && Physics.Raycast(camera.transform.position, centre - camera.transform.position, out var hit, float.MaxValue))
+                Send(hit.collider.gameObject, "OnMouseDown", null, false, false);
         }
 
         /// <summary>The pointer in pixels and button 0, from the next frame on.</summary>

@@ -247,6 +247,12 @@ public class LevelTests : GameTest
             Engine.Step();
             Assert.True(Find(tab + "Tab").activeSelf && Find("disableClicksAnchor").activeSelf);
             Assert.True(Find("menuBackground").animation["menuRotate"].enabled);
+            // While it turns, the blocker takes the clicks on another tab's entry and on resume.
+            string other = tab == "help" ? "options" : "help";
+            Engine.Click(Find(other));
+            Engine.Click(Find("resume"));
+            Engine.Step(2);
+            Assert.True(Find("menuBackground").activeSelf && !Find(other + "Tab").activeSelf);
             Engine.Wait(1.1f);
             Assert.False(Find("disableClicksAnchor").activeSelf);
             Engine.Click(Find(tab + "Back"));
@@ -255,6 +261,12 @@ public class LevelTests : GameTest
             Engine.Wait(1.1f);
             Assert.False(Find(tab + "Tab").activeSelf || Find("disableClicksAnchor").activeSelf);
         }
+        Engine.Click(Find("help"));
+        Engine.Wait(1.1f);
+        Engine.Click(Find("options"));
+        Engine.Step();
+        Assert.True(Find("optionsTab").activeSelf);
+        Engine.Wait(1.1f);
         Engine.Click(Find("resume"));
         Engine.Step();
         Assert.False(Find("menuBackground").activeSelf || Find("menuOpacity").activeSelf);
@@ -335,7 +347,7 @@ public class LevelTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("levelScore"));
     }
 
-    // Job 17, lost: the last shot settled, the fail menu credits a tenth of the score, a quarter on a replay.
+    // Job 17, lost: the last shot settled, the fail menu credits a tenth of the score, a quarter on a replay, and its exit leads to the main menu.
     [Theory]
     [InlineData(0, 200)]
     [InlineData(1, 500)]
@@ -357,6 +369,9 @@ public class LevelTests : GameTest
         Engine.Wait(2.5f);
         Assert.Equal(("2000", credited), (Get<TextMesh>("scoreValue").text, PlayerPrefs.GetInt("cumulativeScore")));
         Assert.Equal(0, PlayerPrefs.GetInt("level_1_2_playable"));
+        Engine.Click(Find("exit"));
+        Engine.Wait(0.6f);
+        Assert.Equal(new[] { "scene: loadingscreen", "scene: mainMenu" }, log.Where(l => l.StartsWith("scene: ")).Skip(1));
     }
 
     [Fact]
@@ -366,7 +381,7 @@ public class LevelTests : GameTest
         Engine.Click(Find("menuButton"));
         Engine.Step();
         Engine.Click(Find("options"));
-        Engine.Step();
+        Engine.Wait(1.1f);
         Engine.Click(Find("fracturingAnchor"));
         Assert.True(Find("restartNeeded").activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("fracturing"));
