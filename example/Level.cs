@@ -1,5 +1,5 @@
 // The level scenes, built by the example host: one builder for them all. The catapult stands at
-// the origin and shoots along +z; a shot straight ahead at half power (7000, a stone of mass 10:
+// the origin and shoots along +z; a shot straight ahead at 7% power (3500, a stone of mass 5:
 // 14 units/s at 45 degrees) lands on the enemy, about 20 units out. Blocks stand beside it on the
 // ground, never stacked. The end-level anchor, its end menu, the in-level menu, the shot icons and
 // the bonus shots sit before the GUI 3D camera, up and away from the field.
@@ -99,6 +99,7 @@ public class Level
         trajectory.sightLine = l.trailForecast.AddComponent<LineRenderer>();
         trajectory.playerFire = playerFire;
         trajectory.impactIcon = l.impactIcon;
+        trajectory.numVertices = 40; // a path long enough to reach the far side of the field
         l.trailForecast.SetActive(false);
         l.impactIcon.SetActive(false);
         l.powerText = Parts.Obj("powerText", l.catapult, new Vector3(1, 3, 0));
@@ -129,16 +130,16 @@ public class Level
         var links = Engine.Prefab("chain");
         for (int i = 1; i <= 7; i++) Shot(Parts.Obj("Chain" + i, links, new Vector3(0, 0, 0.3f * i - 1.2f)), 1, 0.3f);
         Parts.Add<chainScript>(links);
-        l.chain = Shot(Engine.Prefab("chainPack"), 10, 0.5f, false);
+        l.chain = Shot(Engine.Prefab("chainPack"), 5, 0.5f, false);
         Parts.Add<chainPackScript>(l.chain).chain = links;
-        var pellet = Shot(Engine.Prefab("pellet"), 10, 0.3f);
+        var pellet = Shot(Engine.Prefab("pellet"), 5, 0.3f);
         var pelletScript = Parts.Add<burstPelletScript>(pellet);
         var destroyPoof = Engine.Prefab("destroyPoof");
         pelletScript.destroyPoof = Parts.Particles(destroyPoof);
         Parts.Add<destroyPoofScript>(destroyPoof);
         pelletScript.sounds = Parts.Sounds("pellet");
         Parts.Audio(pellet);
-        l.burst = Shot(Engine.Prefab("burstPack"), 10, 0.5f, false);
+        l.burst = Shot(Engine.Prefab("burstPack"), 5, 0.5f, false);
         var burstPack = Parts.Add<burstPackScript>(l.burst);
         burstPack.pellet = pellet;
         burstPack.centreCursor = Engine.Prefab("centreCursor");
@@ -193,13 +194,14 @@ public class Level
             : sceneName == "level_2_1" ? new[] { l.bomb, l.gravityShot, l.rainbowShot } : new[] { l.stone, l.stone, l.stone };
         c.projectileSpawn = l.projectileSpawn;
 
-        // The field: the ground, and on it the blocks and the enemy, each on layer 10 (metal on 16).
+        // The field: the ground, and on it the blocks on layer 10 (metal on 16) and the enemies. A tall
+        // post stands to the left, within reach of the slowest shot at the top of a steep arc.
         l.ground = Parts.Block("ground", null, new Vector3(0, -0.5f, 40), new Vector3(200, 1, 200));
         Parts.Add<groundScript>(l.ground);
         l.blocksAnchor = Parts.Obj("blocksAnchor");
         l.block = Block("woodBlock", new Vector3(-5.4f, 1, 20), 2, 100, l, damageText);
         Block("woodBlock2", new Vector3(-9, 1, 22), 2, 500, l, damageText);
-        l.nearBlock = Block("nearBlock", new Vector3(0, 1.5f, 4.5f), 1.5f, 500, l, damageText, 3);
+        l.nearBlock = Block("nearBlock", new Vector3(-4.8f, 3.75f, 5.75f), 1, 500, l, damageText, 7.5f);
         l.metalBlock = Block("metalBlock", new Vector3(-3, 1, 28), 2, 1000, l, damageText);
         l.metalBlock.layer = 16;
         l.metalBlock.GetComponent<commonBlockScript>().destroyable = false;
@@ -375,7 +377,7 @@ public class Level
     }
 
     /// <summary>A shot's body: a small box with a rigidbody of the mass and, unless it is a pack that only carries its parts, a collider.</summary>
-    static GameObject Shot(GameObject go, float mass = 10, float size = 0.5f, bool solid = true)
+    static GameObject Shot(GameObject go, float mass = 5, float size = 0.5f, bool solid = true)
     {
         go.transform.localScale = Vector3.one * size;
         Parts.Show(go, Parts.Mat(go.name));
@@ -458,7 +460,7 @@ public class Level
     /// <summary>An enemy of the health (a hit faster than 10 takes its speed off), with its marker.</summary>
     static GameObject Enemy(string name, Vector3 at, float health, Level l, GameObject damageText)
     {
-        var go = Parts.Block(name, l.blocksAnchor, at, new Vector3(2, 2, 2), "enemy", 10);
+        var go = Parts.Block(name, l.blocksAnchor, at, new Vector3(2, 2, 2), "enemy");
         var marker = Parts.Obj("enemyMarker", go, new Vector3(0, 1, 0));
         Parts.Particles(marker);
         Parts.Add<enemyMarkerScript>(marker);

@@ -18,13 +18,14 @@ public static class Program
         {
             var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0 || w[0].StartsWith("#")) continue;
+            string rest = line.Trim().Substring(w[0].Length).Trim();
             Console.WriteLine("> " + line.Trim());
             switch (w[0])
             {
-                case "click": Engine.Click(Engine.Find(w[1])); break;
+                case "click": Engine.Click(Engine.Find(rest)); break;
                 case "mouse": Engine.Mouse(Number(w[1]), Number(w[2]), w[3] == "down"); break;
                 case "wait": Engine.Wait(Number(w[1])); break;
-                case "show": Show(w[1]); break;
+                case "show": Show(rest); break;
                 case "pref": Console.WriteLine($"{w[1]} = {PlayerPrefs.GetInt(w[1])}"); break;
                 default: Console.WriteLine("unknown action: " + w[0]); break;
             }
@@ -41,6 +42,6 @@ public static class Program
         string text = go.GetComponent<TextMesh>()?.text ?? go.guiText?.text;
         var renderer = go.renderer;
         Console.WriteLine($"{path}: {(go.activeInHierarchy ? "active" : "inactive")} at {go.transform.position}" +
-            (text != null ? $", text \"{text}\"" : "") + (renderer ? $", renderer {(renderer.enabled ? "enabled" : "disabled")}" : ""));
+            (text != null ? $", text \"{text}\"" : "") + (renderer ? $", renderer {(renderer.enabled ? "enabled" : "disabled")}, material {renderer.material.name}" : ""));
     }
 }

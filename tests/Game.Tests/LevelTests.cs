@@ -13,8 +13,8 @@ public class LevelTests : GameTest
         Engine.Wait(1.1f);
     }
 
-    /// <summary>Pulls the fire icon down: 200 pixels give half power (7000).</summary>
-    static void Fire(float pull = 200) => Drag(740, 540, 0, -pull);
+    /// <summary>Pulls the fire icon down: 25 pixels give 7% power (3500), one the least that fires.</summary>
+    static void Fire(float pull = 25) => Drag(740, 540, 0, -pull);
 
     /// <summary>Turns the catapult by dragging off the fire icon: 32 pixels a degree, up to 22 in one drag.</summary>
     static void Turn(float degrees) => Drag(degrees > 0 ? 40 : 760, 300, degrees * 32, 0);
@@ -30,19 +30,24 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector3(358.33f, 2.5f, 0).ToString(), Find("podstava").transform.localEulerAngles.ToString());
         Engine.Mouse(740, 540, true);
         Engine.Step();
-        Engine.Mouse(740, 340, true);
+        Engine.Mouse(740, 490, true);
         Engine.Step(3);
-        Assert.Equal("50%", Get<TextMesh>("powerText").text);
+        Assert.Equal("13%", Get<TextMesh>("powerText").text);
         Assert.True(Find("trailForecast").activeSelf && Find("impactIcon").activeSelf);
         Assert.Equal(Find("playerFire").transform.position, Get<LineRenderer>("trailForecast").positions[0]);
         Assert.Contains("sound: aim (volume 1)", log);
-        Engine.Mouse(740, 340, false);
-        Engine.Wait(0.3f);
-        var v = Find("stone(Clone)").rigidbody.velocity;
+        var impact = Find("impactIcon").transform.position;
+        Engine.Mouse(740, 490, false);
+        Engine.Wait(0.5f);
+        var stone = Find("stone(Clone)");
+        var v = stone.rigidbody.velocity;
         Assert.Equal(2.5, System.Math.Atan2(v.x, v.z) * Mathf.Rad2Deg, 2);
-        Assert.Equal(14 * Mathf.Cos(46.67f * Mathf.Deg2Rad), new Vector3(v.x, 0, v.z).magnitude, 2);
-        Assert.Null(Find("stone(Clone)").transform.parent);
+        Assert.Equal(16 * Mathf.Cos(46.67f * Mathf.Deg2Rad), new Vector3(v.x, 0, v.z).magnitude, 2);
+        Assert.Null(stone.transform.parent);
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("shotIcon").Length);
+        // The impact icon stood where the stone first touches the ground or a block.
+        for (int i = 0; i < 500 && Physics.OverlapSphere(stone.transform.position, 0.25f).All(c => c.gameObject == stone); i++) Engine.Step();
+        Assert.InRange(Vector3.Distance(impact, stone.transform.position), 0, 2);
         Assert.DoesNotContain(log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
     }
 
@@ -56,7 +61,7 @@ public class LevelTests : GameTest
         Assert.All(icons, i => Assert.Equal(Find("nextShotAnchor").transform, i.transform.parent));
         Assert.True(Find("iconCursor").renderer.enabled && Find("stoneDummy").activeInHierarchy && Find("magicButton").activeSelf);
         Fire();
-        Engine.Wait(0.5f);
+        Engine.Wait(0.7f);
         Assert.Equal("trashIcon", icons[0].tag);
         Assert.NotNull(icons[0].rigidbody);
         Engine.Wait(3);
@@ -73,8 +78,8 @@ public class LevelTests : GameTest
     public void TheChainCarriesThePacksMotionTheBurstsSevenPelletsGoTheGravityShotLiftsBlocksAndTheRainbowClearsThem()
     {
         Load("level_1_2");
-        Fire(100);
-        Engine.Wait(0.4f);
+        Fire(1);
+        Engine.Wait(0.6f);
         var links = Find("chain(Clone)").transform.Cast<Transform>().Select(t => t.rigidbody.velocity).ToList();
         Assert.Equal(7, links.Count);
         Assert.All(links, v => Assert.Equal(links[0], v));
@@ -83,7 +88,7 @@ public class LevelTests : GameTest
         Assert.Equal(Find("chain(Clone)/Chain7").transform, Get<SmoothFollow>("mainCamera").target);
         Engine.Wait(5);
         Assert.Null(Engine.Find("chain(Clone)"));
-        Fire(100);
+        Fire(1);
         Engine.Wait(0.5f);
         Assert.Equal(7, Object.FindObjectsOfType(typeof(burstPelletScript)).Length);
         Assert.Equal(Find("centreCursor(Clone)").transform, Get<SmoothFollow>("mainCamera").target);
@@ -119,12 +124,12 @@ public class LevelTests : GameTest
         Load("level_1_1");
         var camera = Find("mainCamera");
         var home = camera.transform.position;
-        Fire(100);
+        Fire(1);
         Engine.Wait(0.5f);
         Assert.True(camera.GetComponent<SmoothFollow>().enabled);
         Assert.Equal(Find("stone(Clone)").transform, camera.GetComponent<SmoothFollow>().target);
         Assert.NotEqual(home, camera.transform.position);
-        Engine.Wait(0.8f);
+        Engine.Wait(1.2f);
         Assert.True(camera.GetComponent<SmoothLookAt>().enabled && !camera.GetComponent<SmoothFollow>().enabled);
         Assert.True(Find("reloadButton").guiTexture.enabled);
         Engine.Click(Find("reloadButton"));
@@ -154,7 +159,7 @@ public class LevelTests : GameTest
         Assert.Contains((MeshRenderer[])Object.FindObjectsOfType(typeof(MeshRenderer)), r => r.name == "mirror" && Vector3.Distance(r.transform.position, new Vector3(-5.4f, -1, 20)) < 0.01f);
         Turn(-15);
         Fire();
-        Engine.Wait(2.3f);
+        Engine.Wait(2.5f);
         Assert.Equal("woodBlockCracked", block.renderer.material.name);
         Assert.False(block.renderer.enabled);
         Assert.Equal(2000, PlayerPrefs.GetInt("levelScore"));
@@ -171,7 +176,7 @@ public class LevelTests : GameTest
         Turn(23);
         Turn(23);
         Fire();
-        Engine.Wait(2.4f);
+        Engine.Wait(2.6f);
         Assert.Equal(2400, PlayerPrefs.GetInt("levelScore"));
         Assert.False(Find("explosiveBlock").renderer.enabled);
         Assert.Equal(12, ((MeshFilter[])Object.FindObjectsOfType(typeof(MeshFilter))).Count(f => f.name.StartsWith("Triangle") && f.transform.parent == null));
@@ -304,7 +309,7 @@ public class LevelTests : GameTest
         Assert.True(Find("bombDummy").activeSelf);
         Engine.Wait(1);
         Fire();
-        Engine.Wait(0.3f);
+        Engine.Wait(0.5f);
         Assert.NotNull(Engine.Find("bomb(Clone)"));
     }
 
@@ -338,7 +343,11 @@ public class LevelTests : GameTest
     public void ABlockHitTooSoftlySoundsButKeepsItsHealth()
     {
         Load("level_1_1");
-        Fire(30);
+        // The post on the left, hit at the top of the steepest arc of the least power.
+        Turn(-22);
+        Turn(-18);
+        Drag(400, 10, 0, 580);
+        Fire(1);
         Engine.Wait(3);
         Assert.Contains(log, l => l.StartsWith("sound: impact"));
         Assert.Equal("nearBlock", Find("nearBlock").renderer.material.name);
@@ -358,7 +367,7 @@ public class LevelTests : GameTest
         Turn(-15);
         for (int shot = 0; shot < 3; shot++)
         {
-            Fire(shot == 0 ? 200 : 100);
+            Fire(shot == 0 ? 25 : 1);
             Engine.Wait(shot < 2 ? 5 : 2);
         }
         Assert.False(Find("endGameMenuBackground").activeSelf);
@@ -413,7 +422,7 @@ public class LevelTests : GameTest
     public void TheBombExplodesFiveSecondsInIntoFragmentsAndShakesTheCamera()
     {
         Load("level_2_1");
-        Fire(100);
+        Fire(1);
         Engine.Wait(4);
         var camera = Find("mainCamera").transform;
         var still = camera.position;

@@ -80,11 +80,11 @@ public class TutorialTests : GameTest
         finally { Environment.SetEnvironmentVariable("http_proxy", proxy); }
     }
 
-    /// <summary>Wins level_1_2 with its first shot, the chain at half power on the enemy, until the rewards start.</summary>
+    /// <summary>Wins level_1_2 with its first shot, the chain at 7% power on the enemy, until the rewards start.</summary>
     static void Win()
     {
         Load("level_1_2");
-        Drag(740, 540, 0, -200);
+        Drag(740, 540, 0, -25);
         for (int i = 0; i < 1000 && !Find("rewards").activeInHierarchy; i++) Engine.Step();
         Engine.Step();
     }
