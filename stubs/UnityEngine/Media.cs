@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (version 4 API): renderers, materials, meshes, cameras, GUI
-// elements, particles, animation and sound, holding the state the scripts set and read. Nothing is
-// drawn and nothing is heard: each sound started is a log line. Not the game, and not the engine's
-// own code.
+// elements, particles, animation (with its clips' events) and sound, holding the state the scripts
+// set and read. Nothing is drawn and nothing is heard: each sound started is a log line. Not the
+// game, and not the engine's own code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -149,10 +149,18 @@ namespace UnityEngine
         internal override void OnCopied() => list = list.ToArray();
     }
 
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
     public class AnimationClip : Object
     {
         public float length;
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
+        public void AddEvent(AnimationEvent evt) => events.Add(evt);
     }
 
     public class AnimationState
@@ -161,10 +169,14 @@ namespace UnityEngine
         public float speed = 1, time, length;
         public int layer;
         public bool enabled;
+        internal AnimationEvent[] events;
         public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
     }
 
-    /// <summary>Named clips with a length; a playing clip's time advances by its speed until it leaves 0..length.</summary>
+    /// <summary>
+    /// Named clips with a length; a playing clip's time advances by its speed until it leaves 0..length,
+    /// and each event it passes sends its message to the object.
+    /// </summary>
     public class Animation : Behaviour
     {
         public bool playAutomatically;
@@ -173,7 +185,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
-            states[newName] = new AnimationState { name = newName, length = clip.length };
+            states[newName] = new AnimationState { name = newName, length = clip.length, events = clip.events.ToArray() };
             defaultClip ??= newName;
         }
 
@@ -200,19 +212,25 @@ namespace UnityEngine
         internal void Advance(float dt)
         {
             if (!enabled) return;
-            foreach (var s in states.Values.Where(s => s.enabled))
+            foreach (var s in states.Values.Where(s => s.enabled).ToList())
             {
+                float from = s.time;
                 s.time += s.speed * dt;
-                if (s.time > s.length || s.time < 0)
+                bool ended = s.time > s.length || s.time < 0;
+                if (ended)
                 {
                     s.time = Mathf.Clamp(s.time, 0, s.length);
                     s.enabled = false;
                 }
+                // Each event fires once a pass: as the time moves from it or past it, or as the clip ends on it.
+                foreach (var e in s.events)
+                    if (s.speed > 0 ? from <= e.time && (e.time < s.time || ended) : s.speed < 0 && from >= e.time && (e.time > s.time || ended))
+                        Engine.Send(gameObject, e.functionName, null, false, true);
             }
         }
 
         internal override void OnCopied() => states = states.ToDictionary(p => p.Key, p => new AnimationState
-        { name = p.Value.name, speed = p.Value.speed, time = p.Value.time, length = p.Value.length, layer = p.Value.layer, enabled = p.Value.enabled });
+        { name = p.Value.name, speed = p.Value.speed, time = p.Value.time, length = p.Value.length, layer = p.Value.layer, enabled = p.Value.enabled, events = p.Value.events });
     }
 
     public class AudioClip : Object
