@@ -70,6 +70,16 @@ public static class Parts
         return a;
     }
 
+    /// <summary>One more clip on the object's animation, whose event sends the object the message at that time.</summary>
+    public static Animation Anim(GameObject go, string name, float length, string message, float time)
+    {
+        var a = go.animation ?? go.AddComponent<Animation>();
+        var clip = new AnimationClip(name, length);
+        clip.AddEvent(new AnimationEvent { functionName = message, time = time });
+        a.AddClip(clip, name);
+        return a;
+    }
+
     public static AudioSource Audio(GameObject go, AudioClip clip = null)
     {
         var a = go.AddComponent<AudioSource>();

@@ -74,7 +74,8 @@ public static class Story
         Ground();
         var camera = Parts.Obj("outroCamera", null, new Vector3(0, 5, -15), "MainCamera");
         camera.AddComponent<Camera>();
-        Parts.Anim(camera, ("cameraIntro", 4), ("cameraRotate1", 9), ("cameraMoveUnderground", 12)).playAutomatically = true;
+        Parts.Anim(camera, ("cameraIntro", 4), ("cameraRotate1", 9)).playAutomatically = true;
+        Parts.Anim(camera, "cameraMoveUnderground", 12, "hideWall", 6);
         var script = Parts.Add<outroCamera>(camera);
         script.ironBall = Parts.Block("ironBall", null, new Vector3(0, 20, 0), Vector3.one);
         script.ironBall.AddComponent<Rigidbody>().mass = 10;
@@ -95,12 +96,15 @@ public static class Story
         Parts.Audio(enemy);
         Parts.Add<outroEnemy>(enemy).destroySound = Parts.Sounds("enemyDestroy");
         Parts.Add<mirrorOutroScript>(enemy);
+        var damageText = Engine.Prefab("damageText");
+        Parts.Add<damageScript>(damageText).text3D = Parts.Text(damageText);
         foreach (float x in new[] { -6f, 6f })
         {
             var block = Parts.Block("explosiveBlock", null, new Vector3(x, 1, 0), new Vector3(2, 2, 2), layer: 10);
             block.AddComponent<Rigidbody>();
             Parts.Audio(block);
             var e = Parts.Add<explosiveBlockScript>(block);
+            e.damageText = damageText;
             e.destroyable = true;
             e.fullHealth = 1000;
             e.scoreMultiplyer = 1;

@@ -74,6 +74,8 @@ public class StoryTests : GameTest
     [Fact]
     public void OutrosUnlockTheNextChapterBreakTheLastEnemyAndLoadTheChapterOrRollTheCredits()
     {
+        // The settings the main menu's first run stores.
+        foreach (var key in new[] { "showDemage", "sound", "music", "fracturing", "reflections", "quality" }) PlayerPrefs.SetInt(key, 1);
         Engine.LoadScene("free_outro");
         Engine.Step();
         Assert.Equal(1, PlayerPrefs.GetInt("level_101_1_playable"));
@@ -83,7 +85,10 @@ public class StoryTests : GameTest
         Assert.False(enemy.renderer.enabled || mirror.renderer.enabled);
         Assert.Contains(log, l => l.StartsWith("sound: enemyDestroy"));
         Until("Wait!");
-        Assert.True(Find("cylinder").activeSelf);
+        Assert.True(Find("cylinder").activeSelf && Find("wall").activeSelf);
+        Until("To arms!");
+        Engine.Wait(4.1f);
+        Assert.False(Find("outroCamera").animation.isPlaying || Find("wall").activeSelf);
         Until("end");
         Engine.Wait(0.6f);
         Assert.Equal(new[] { "Is this madness over?", "Finally!", "Enemy is destroyed.", "Thank you hero!", "Wait!", "What is this abomination?",
