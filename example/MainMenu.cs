@@ -31,6 +31,7 @@ public static class MainMenu
         Parts.Show(background, Parts.Mat("menuBackground"));
         Parts.Audio(background);
         Parts.Add<menuBackgroundScript>(background).swooshSound = Parts.Sound("swoosh", 0.5f);
+        Parts.Anim(background, "menuBackgroundAnimation", 1, "playSwoosh", 0).playAutomatically = true;
 
         GameObject Button(string name, GameObject parent, float x, float y) => Parts.Block(name, parent, new Vector3(x, y, 0), new Vector3(4, 1, 1));
         GameObject Icon(string name, GameObject parent) { var go = Parts.Obj(name, parent); Parts.Show(go, Parts.Mat(name)); return go; }
@@ -139,8 +140,10 @@ public static class MainMenu
         }
         pictureAnchor.SetActive(false);
 
-        // Credits.
-        Parts.Text(Parts.Obj("creditsText", creditsAnchor), "Design, code, art and music\nby the game's makers\n\nThanks for playing!");
+        // Credits: the text rises on its own anchor, from its start each time the screen opens.
+        var creditsTextAnchor = Parts.Obj("creditsTextAnchor", creditsAnchor);
+        Parts.Add<creditsTextAnchorScript>(creditsTextAnchor);
+        Parts.Text(Parts.Obj("creditsText", creditsTextAnchor), "Design, code, art and music\nby the game's makers\n\nThanks for playing!");
         var creditsBack = Parts.Add<creditsBackScript>(Button("creditsBack", creditsAnchor, 0, -8));
         creditsBack.mainCamera = camera;
         creditsBack.creditsAnchor = creditsAnchor;

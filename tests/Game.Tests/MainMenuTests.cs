@@ -107,10 +107,12 @@ public class MainMenuTests : GameTest
         Assert.True(Find("whackAcoin").renderer.enabled);
         Move("shopBack", "menuCameraShop", -1);
         Assert.False(Find("whackAcoin").renderer.enabled);
-        Assert.Equal(8, log.Count(l => l == "sound: swoosh (volume 1)"));
+        Assert.Equal(1 + 8, log.Count(l => l == "sound: swoosh (volume 1)")); // the menu's opening, then each move
+        var creditsText = Find("creditsTextAnchor").transform;
         Click("credits", 1);
         Assert.True(Clip("menuCameraCredits").enabled);
         Assert.True(Find("creditsAnchor").activeSelf);
+        Assert.InRange(creditsText.localPosition.y, 0.09f, 0.11f);
         Assert.Contains("sound: click (volume 1)", log);
         Find("mainCamera").camera.fieldOfView = 40; // as the credits clip may leave it
         Click("creditsBack", 0.04f);
@@ -118,6 +120,12 @@ public class MainMenuTests : GameTest
         Assert.Equal(Find("defaultPosition").transform.position, Find("mainCamera").transform.position);
         Assert.Equal(60, Find("mainCamera").camera.fieldOfView);
         Assert.False(Find("creditsAnchor").activeSelf);
+        Click("credits");
+        Assert.Equal(0, creditsText.localPosition.y);
+        Engine.Wait(39);
+        Assert.True(creditsText.localPosition.y > 3.25f);
+        Assert.Equal(2, Find("creditsBack").transform.position.y, 3);
+        Assert.Single(log, l => l.StartsWith("scene: "));
         NoErrors();
     }
 
@@ -130,7 +138,7 @@ public class MainMenuTests : GameTest
         Assert.True(Clip("menuCameraAnimation1").enabled);
         Click("play");
         Assert.False(Find("levelsAnchor").activeSelf);
-        Assert.DoesNotContain("sound: swoosh (volume 1)", log);
+        Assert.Single(log, l => l == "sound: swoosh (volume 1)"); // the menu's opening only
         Engine.Wait(3);
         Click("play");
         Assert.True(Find("levelsAnchor").activeSelf);
