@@ -15,5 +15,13 @@ public static class Scenes
             Engine.AddScene(name, () => Tutorial.Build(name));
         foreach (var name in new[] { "level_1_1", "level_1_2", "level_2_1", "level_3_10", "level_101_1", "level_103_10" })
             Engine.AddScene(name, name == "level_1_2" ? Tutorial.RatedLevel : () => Level.Build(name));
+        // The main menu with one more camera, whose screenShotScript captures its four sides.
+        Engine.AddScene("screenshots", () =>
+        {
+            MainMenu.Build();
+            var camera = Parts.Obj("screenshotCamera", null, new Vector3(0, 10, -80));
+            camera.AddComponent<Camera>();
+            Parts.Add<screenShotScript>(camera);
+        });
     }
 }

@@ -151,14 +151,9 @@ public class StoryTests : GameTest
         try
         {
             Directory.SetCurrentDirectory(dir);
-            GameObject camera = null;
-            Engine.Build(() =>
-            {
-                camera = Parts.Obj("screenshotCamera");
-                camera.transform.localEulerAngles = new Vector3(0, 30, 0);
-                camera.AddComponent<Camera>();
-                Parts.Add<screenShotScript>(camera);
-            });
+            Engine.LoadScene("screenshots");
+            var camera = Find("screenshotCamera");
+            camera.transform.localEulerAngles = new Vector3(0, 30, 0);
             var turns = new List<double>();
             for (int i = 0; i < 4; i++)
             {
