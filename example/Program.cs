@@ -1,6 +1,6 @@
 // The example host: builds the game's scenes in code, loads the one named by the first argument
-// (mainMenu by default), prints every log line, and plays the player's actions from standard input,
-// one a line, running one frame after each:
+// (mainMenu by default), runs its first frame, prints every log line, and plays the player's actions
+// from standard input, one a line, running one frame after each:
 //   click <object path> | mouse <x> <y> down|up | wait <seconds> | show <object path> | pref <key>
 using System;
 using System.Globalization;
@@ -13,6 +13,7 @@ public static class Program
         Engine.Log += Console.WriteLine;
         Scenes.AddAll();
         Engine.LoadScene(args.Length > 0 ? args[0] : "mainMenu");
+        Engine.Step(); // the scene's first frame, which starts its scripts before any input
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {

@@ -19,7 +19,7 @@ public static class Scenes
         Engine.AddScene("screenshots", () =>
         {
             MainMenu.Build();
-            var camera = Parts.Obj("screenshotCamera", null, new Vector3(0, 10, -80));
+            var camera = Parts.Obj("screenshotCamera", null, new Vector3(0, 10, -200));
             camera.AddComponent<Camera>();
             Parts.Add<screenShotScript>(camera);
         });
