@@ -20,8 +20,7 @@ public class Level
     public static Level Build(string sceneName)
     {
         var l = new Level();
-        var damageText = Engine.Prefab("damageText");
-        Parts.Add<damageScript>(damageText).text3D = Parts.Text(damageText);
+        var damageText = Parts.DamageText();
         var poof = Engine.Prefab("poof");
         Parts.Particles(poof);
         var explosion = Engine.Prefab("explosion");

@@ -115,6 +115,14 @@ public static class Parts
 
     public static ParticleSystem Particles(GameObject go) => go.AddComponent<ParticleSystem>();
 
+    /// <summary>The rising score text that a block shows as it breaks, a prefab for Instantiate.</summary>
+    public static GameObject DamageText()
+    {
+        var go = Engine.Prefab("damageText");
+        Add<damageScript>(go).text3D = Text(go);
+        return go;
+    }
+
     /// <summary>The loading object: it carries the name of the next scene across the loading screen.</summary>
     public static GameObject Loading() => Add<loadingScreenScript>(Obj("loading", tag: "loading")).gameObject;
 

@@ -96,8 +96,7 @@ public static class Story
         Parts.Audio(enemy);
         Parts.Add<outroEnemy>(enemy).destroySound = Parts.Sounds("enemyDestroy");
         Parts.Add<mirrorOutroScript>(enemy);
-        var damageText = Engine.Prefab("damageText");
-        Parts.Add<damageScript>(damageText).text3D = Parts.Text(damageText);
+        var damageText = Parts.DamageText();
         foreach (float x in new[] { -6f, 6f })
         {
             var block = Parts.Block("explosiveBlock", null, new Vector3(x, 1, 0), new Vector3(2, 2, 2), layer: 10);
