@@ -22,6 +22,7 @@ public class BasicTrajectorySimulation : MonoBehaviour
 		// numVertices must be at least 1 and fixed after Start, since the array is sized only
 		// here.
 		this.positions = new Vector3[this.numVertices];
+		this.sightLine.material = new Material(Shader.Find("Particles/Additive"));
 	}
 
 	/// <summary>
@@ -60,13 +61,13 @@ public class BasicTrajectorySimulation : MonoBehaviour
 				// Zeroing velocity stops the path at the hit; later points repeat the last one.
 				velocity = new Vector3(0, 0, 0);
 				this.impactIcon.transform.position = hit.point;
+				this.hitObject = hit.collider.gameObject;
 			}
 		}
 		Color startCol = Color.green;
 		startCol.a = 0;
 		Color endCol = Color.red;
 		endCol.a = 0.5f;
-		this.sightLine.material = new Material(Shader.Find("Particles/Additive"));
 		this.sightLine.SetColors(startCol, endCol);
 		this.sightLine.SetWidth(1, 0);
 		this.sightLine.SetVertexCount(this.numVertices);

@@ -51,7 +51,7 @@ public class bombToExplodeScript : MonoBehaviour
 				GameObject GO = new GameObject(RuntimeServices.op_Addition("Triangle ", (i / 3)));
 				GO.layer = 9;
 				GO.transform.position = this.transform.position;
-				GO.transform.rotation = this.transform.rotation * Quaternion.Euler(UnityEngine.Random.Range(0, 360), 0, 0);
+				GO.transform.rotation = this.transform.rotation;
 				// Fragments copy this object's transform, so each starts where its triangle sat
 				// before the split.
 				GO.transform.localScale = this.transform.localScale;

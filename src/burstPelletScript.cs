@@ -90,9 +90,9 @@ public class burstPelletScript : MonoBehaviour
   public virtual void playSound(float volume)
   {
     this.gameObject.audio.clip = this.sounds[(int) Mathf.Ceil((float) UnityEngine.Random.Range(0, this.sounds.Length))];
-    // The "sound" preference scales volume (0 mutes); the result is capped at 0.25 so seven
-    // pellets stay quiet together.
-    this.gameObject.audio.volume = Mathf.Min(0.25f, (float) PlayerPrefs.GetInt("sound") * volume);
+    // The "sound" preference scales volume (0 mutes); a quarter of it plays so seven pellets stay
+    // quiet together.
+    this.gameObject.audio.volume = 0.25f * (float) PlayerPrefs.GetInt("sound") * volume;
     this.gameObject.audio.Play();
   }
 }

@@ -156,9 +156,9 @@ public class commonBlockScript : MonoBehaviour {
 		var vertices = originalMesh.vertices;
 		var normals = originalMesh.normals;
 		var uv = originalMesh.uv;
-		// The array is sized from submesh 0 only, and every submesh writes into the same slots by
-		// triangle index.
-		shardArray = new GameObject[originalMesh.GetTriangles(0).Length / 3];
+		// The array holds the triangles of every submesh, one after another.
+		shardArray = new GameObject[originalMesh.triangles.Length / 3];
+		var shardIndex = 0;
 		for (int sub = 0; sub < originalMesh.subMeshCount; sub++) {
 			var indices = originalMesh.GetTriangles(sub);
 			for (int i = 0; i < indices.Length; i += 3) {
@@ -178,7 +178,7 @@ public class commonBlockScript : MonoBehaviour {
 				// Each triangle is listed in both windings so the shard renders from either side.
 				mesh.triangles = new [] {0, 1, 2, 2, 1, 0};
 				var shard = new GameObject(("Triangle " + (i / 3)));
-				shardArray[i / 3] = shard;
+				shardArray[shardIndex++] = shard;
 				shard.SetActive(false);
 				// Shards go on layer 9, which collisions ignore, so they cannot damage blocks.
 				shard.layer = 9;
@@ -204,7 +204,7 @@ public class commonBlockScript : MonoBehaviour {
 		var particleEffect = (ParticleSystem)(Instantiate(destroyParticleSystem, transform.position, transform.rotation));
 		particleEffect.startColor = (Color)tempDestroyParticleColor;
 		particleEffect.enableEmission = true;
-		Destroy(particleEffect, 1);
+		Destroy(particleEffect.gameObject, 1);
 	}
 	
 	public virtual float getImpactEnergy(Collision collision, int partner) {

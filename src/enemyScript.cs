@@ -184,9 +184,8 @@ public class enemyScript : MonoBehaviour {
 		Vector2[] uv = mesh.uv;
 		
 		// Initialize the cache
-		shardArray = new GameObject[ mesh.GetTriangles(0).Length/3 ];
-		// The cache is sized from submesh 0 only and each submesh indexes from j/3 again, so a
-		// later submesh overwrites slots or overruns.
+		shardArray = new GameObject[ mesh.triangles.Length/3 ];
+		int shardIndex = 0;
 		for( int i = 0, submesh = 0 ; i <  mesh.subMeshCount ; ++i, ++submesh ) {
 			int[] triangles = mesh.GetTriangles(submesh);
 			
@@ -219,8 +218,8 @@ public class enemyScript : MonoBehaviour {
 				
 				// Assemble the GameObject
 				GameObject gObject = new GameObject("Shard " + j/3);
-				// Shards are named and stored by triangle index within the submesh.
-				shardArray[j/3] = gObject;
+				// Shards are named by triangle index within the submesh and stored one after another.
+				shardArray[shardIndex++] = gObject;
 				gObject.SetActive(false);
 				// Layer 9 is also what OnCollisionEnter ignores, so shards never damage their
 				// parent.

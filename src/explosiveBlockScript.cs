@@ -185,7 +185,8 @@ public class explosiveBlockScript : MonoBehaviour {
 		Vector2[] uv = mesh.uv;
 		
 		// Initialize the cache
-		shardArray = new GameObject[ mesh.GetTriangles(0).Length/3 ];
+		shardArray = new GameObject[ mesh.triangles.Length/3 ];
+		int shardIndex = 0;
 		for( int i = 0, submesh = 0 ; i <  mesh.subMeshCount ; ++i, ++submesh ) {
 			int[] triangles = mesh.GetTriangles(submesh);
 			
@@ -217,8 +218,7 @@ public class explosiveBlockScript : MonoBehaviour {
 				
 				// Assemble the GameObject
 				GameObject gObject = new GameObject("Triangle " + j/3);
-				// Sized from submesh 0 only, as in the enemy block.
-				shardArray[j/3] = gObject;
+				shardArray[shardIndex++] = gObject;
 				gObject.SetActive(false);
 				// Layer 9 shards are ignored by collision damage but still pushed by explode.
 				gObject.layer = 9;	// IgnoreRayCast

@@ -47,11 +47,11 @@ public class mainCameraScript : MonoBehaviour {
 			GetComponent<SmoothFollow>().target = projectile.transform;
 
 			if (projectile.rigidbody) {
-				// Kinematic bodies report no velocity, so direction comes from this object's
+				// Kinematic bodies report no velocity, so direction comes from the projectile's
 				// position change per frame. For example, 0.5 units in 0.02 s gives 25 units/s.
 				// oldpos is seeded in setProjectile.
 				if (projectile.rigidbody.isKinematic) {
-					newpos = transform.position;
+					newpos = projectile.transform.position;
 					Vector3 delta = newpos-oldpos;
 					rayVector = delta / Time.deltaTime;
 					oldpos = newpos;
@@ -105,12 +105,12 @@ public class mainCameraScript : MonoBehaviour {
 	
 	
 	public virtual void  returnToDefaults (){
-		// Camera state is reset only while enemies remain. The catapult messages and the GUI
-		// toggle below run either way.
+		// The shot ends either way. Camera state is reset only while enemies remain. The catapult
+		// messages and the GUI toggle below run either way.
+		run = false;
 		if (GameObject.FindGameObjectsWithTag("enemy").Length > 0) {
 			reloadButton.guiTexture.enabled = false;
 			fireIcon.guiTexture.enabled = true;
-			run = false;
 			projectile = null;
 			GetComponent<SmoothLookAt>().enabled = false;
 			GetComponent<SmoothFollow>().enabled = false;

@@ -15,7 +15,8 @@ public partial class menuGlassBox : MonoBehaviour
     public virtual void OnCollisionEnter(Collision collision)
     {
         StartCoroutine(SplitMesh());
-        Destroy(gameObject);
+        // SplitMesh removes the box once every submesh is split; until then it takes no more hits.
+        collider.enabled = false;
     }
 
     /// <summary>
@@ -54,8 +55,8 @@ public partial class menuGlassBox : MonoBehaviour
                 GameObject GO = new GameObject("Triangle " + (i / 3));
                 GO.layer = 9;
                 GO.transform.position = transform.position;
-                // Each shard gets a random spin about X around the box's rotation.
-                GO.transform.rotation = transform.rotation * Quaternion.Euler(Random.Range(0, 360), 0, 0);
+                // Each shard takes the box's rotation, so it starts where its triangle sat.
+                GO.transform.rotation = transform.rotation;
                 GO.transform.localScale = transform.localScale;
                 ((MeshRenderer)GO.AddComponent(typeof(MeshRenderer))).material = MR.materials[submesh];
                 ((MeshFilter)GO.AddComponent(typeof(MeshFilter))).mesh = mesh;

@@ -35,6 +35,9 @@ public class LevelTests : GameTest
         Assert.Equal("13%", Get<TextMesh>("powerText").text);
         Assert.True(Find("trailForecast").activeSelf && Find("impactIcon").activeSelf);
         Assert.Equal(Find("playerFire").transform.position, Get<LineRenderer>("trailForecast").positions[0]);
+        var forecast = Get<LineRenderer>("trailForecast").material;
+        Engine.Step();
+        Assert.Same(forecast, Get<LineRenderer>("trailForecast").material);
         Assert.Contains("sound: aim (volume 1)", log);
         var impact = Find("impactIcon").transform.position;
         Engine.Mouse(740, 490, false);
@@ -429,7 +432,21 @@ public class LevelTests : GameTest
         while (!log.Any(l => l.StartsWith("sound: bombExplosion"))) Engine.Step();
         Engine.Step();
         Assert.InRange(Vector3.Distance(still, camera.position), 0.001f, 1);
-        Assert.Equal(12, ((MeshFilter[])Object.FindObjectsOfType(typeof(MeshFilter))).Count(f => f.name.StartsWith("Triangle")));
+        var fragments = ((MeshFilter[])Object.FindObjectsOfType(typeof(MeshFilter))).Where(f => f.name.StartsWith("Triangle")).ToList();
+        Assert.Equal(12, fragments.Count);
+        // Each fragment starts where its triangle sat in the bomb.
+        Assert.All(fragments, f => Assert.Equal(Quaternion.identity, f.transform.rotation));
         Assert.DoesNotContain(log, l => l.StartsWith("Error") || l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void AShotThatEndsAfterTheLastEnemyIsGoneReloadsTheCatapultOnce()
+    {
+        Load("level_1_1");
+        Fire(1);
+        Object.Destroy(Find("enemy"));
+        Engine.Wait(8);
+        Assert.False(Engine.Find("stone(Clone)"));
+        Assert.Single(log.SkipWhile(l => !l.StartsWith("sound: fire")), "sound: reload (volume 1)");
     }
 }

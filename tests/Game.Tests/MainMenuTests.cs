@@ -352,10 +352,19 @@ public class MainMenuTests : GameTest
     public void GlassBoxesFallAndShatterAndTheGlowsSlide()
     {
         Start();
-        Assert.Equal(20, Find("glassBox(Clone)").transform.position.y, 1);
+        var box = Find("glassBox(Clone)");
+        Assert.Equal(20, box.transform.position.y, 1);
+        // A box of two materials, each on half of its triangles, shatters into all of them.
+        var mesh = box.GetComponent<MeshFilter>().mesh = Parts.Cube();
+        var triangles = mesh.triangles;
+        mesh.subMeshCount = 2;
+        mesh.SetTriangles(triangles.Take(18).ToArray(), 0);
+        mesh.SetTriangles(triangles.Skip(18).ToArray(), 1);
+        box.renderer.materials = new[] { box.renderer.material, new Material(Shader.Find("Diffuse")) { name = "frame" } };
         Engine.Wait(2.5f);
         Assert.Null(Engine.Find("glassBox(Clone)"));
-        Assert.NotNull(Engine.Find("Triangle 11"));
+        var shards = ((MeshRenderer[])Object.FindObjectsOfType(typeof(MeshRenderer))).Where(r => r.name.StartsWith("Triangle")).ToList();
+        Assert.Equal((12, 6), (shards.Count, shards.Count(r => r.material.name == "frame")));
         Engine.Wait(0.6f);
         Assert.NotEqual(Vector3.zero, Vector3.Scale(Find("glassBox(Clone)").transform.position, new Vector3(1, 0, 1)));
         bool between = false;
