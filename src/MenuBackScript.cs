@@ -12,7 +12,7 @@ public class menuBackScript : MonoBehaviour
 
     public void Start()
     {
-        rotateAnimation = (Animation)(((Component)menuBackground).GetComponent(typeof(Animation)));//find the animation of the background
+        rotateAnimation = (Animation)menuBackground.GetComponent(typeof(Animation));//find the animation of the background
     }
 
     public void Update()
@@ -30,7 +30,7 @@ public class menuBackScript : MonoBehaviour
         rotateAnimation.Play("menuRotateBack");//play animation
         // The stored "sound" value doubles as the volume: 1 plays at full volume, 0 (also the
         // default when the key was never saved) mutes it.
-        menuBackground.audio.PlayOneShot(menuRotateSound, (float)(PlayerPrefs.GetInt("sound")));//play the sound, regarding to the sound status
+        menuBackground.audio.PlayOneShot(menuRotateSound, PlayerPrefs.GetInt("sound"));//play the sound, regarding to the sound status
         disableClicksAnchor.SetActive(true);//block clicking
         while (rotateAnimation.isPlaying)//wait until the animation stops playing
             yield return null;

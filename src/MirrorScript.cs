@@ -44,22 +44,22 @@ public class mirrorScript : MonoBehaviour
     public System.Collections.IEnumerator updateTransform()
     {
         // Unity's object check turns false once this object is destroyed, which ends the loop.
-        while (((Object)gameObject))
+        while (gameObject)
         {
             if (!((MeshRenderer)(gameObject.GetComponent(typeof(MeshRenderer)))))//if this object has no renderer then destroy the mirror as well
                 Destroy((MeshRenderer)(mirrorObject.GetComponent(typeof(MeshRenderer))));//destroy only the renderer component of the mirror
-            mirrorRotation = new Quaternion(-((Component)this).transform.localRotation.x, ((Component)this).transform.localRotation.y, -((Component)this).transform.localRotation.z, ((Component)this).transform.localRotation.w);//use the inverted rotation
+            mirrorRotation = new Quaternion(-transform.localRotation.x, transform.localRotation.y, -transform.localRotation.z, transform.localRotation.w);//use the inverted rotation
             // Reflects across the y = 0 plane: a position of (2, 3, 5) gives (2, -3, 5).
-            mirrorObject.transform.position = new Vector3(((Component)this).transform.position.x, -((Component)this).transform.position.y, ((Component)this).transform.position.z);//set the mirror position to be inverted on Y axis and convert to world space
+            mirrorObject.transform.position = new Vector3(transform.position.x, -transform.position.y, transform.position.z);//set the mirror position to be inverted on Y axis and convert to world space
             // (x, -y, z, -w) is (-x, y, -z, w) with every sign flipped, and a quaternion and its
             // negation give the same rotation.
-            mirrorObject.transform.rotation = new Quaternion(((Component)this).transform.localRotation.x, -((Component)this).transform.localRotation.y, ((Component)this).transform.localRotation.z, -((Component)this).transform.localRotation.w);//set the mirror rotation to be inverted on Y axis and convert to world space
+            mirrorObject.transform.rotation = new Quaternion(transform.localRotation.x, -transform.localRotation.y, transform.localRotation.z, -transform.localRotation.w);//set the mirror rotation to be inverted on Y axis and convert to world space
             // The negative Y scale flips the mesh upside down: a lossyScale of (1, 2, 1) becomes
             // (1, -2, 1).
-            mirrorObject.transform.localScale = new Vector3(((Component)this).transform.lossyScale.x, -((Component)this).transform.lossyScale.y, ((Component)this).transform.lossyScale.z);//set the scale so it's inverted in world space
+            mirrorObject.transform.localScale = new Vector3(transform.lossyScale.x, -transform.lossyScale.y, transform.lossyScale.z);//set the scale so it's inverted in world space
 
             {
-                int i = (int)(0);
+                int i = 0;
                 while (i < interval)//wait X interval
                 {
                     yield return null;
@@ -71,19 +71,19 @@ public class mirrorScript : MonoBehaviour
 
     public System.Collections.IEnumerator updateRenderer()
     {
-        while (((Object)gameObject))
+        while (gameObject)
         {
             // Either renderer can be destroyed between passes, so both are checked every time.
-            if (((Object)(((Component)this).renderer)) && ((Object)(mirrorObject)))
+            if (renderer && mirrorObject)
             {
-                mirrorObject.renderer.enabled = ((Component)this).renderer.enabled;//set the mirror visibility
+                mirrorObject.renderer.enabled = renderer.enabled;//set the mirror visibility
                 // Copied on every pass so that material changes on the original also show in the
                 // mirror.
-                mirrorObject.renderer.material = ((Component)this).renderer.material;//set the material to match current (like burned coins, when they disappear)
+                mirrorObject.renderer.material = renderer.material;//set the material to match current (like burned coins, when they disappear)
             }
 
             {
-                int i = (int)(0);
+                int i = 0;
                 while (i < interval)//wait X interval
                 {
                     yield return null;

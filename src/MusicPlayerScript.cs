@@ -13,20 +13,20 @@ public class musicPlayerScript : MonoBehaviour
 
     public void Start()
     {
-        Object.DontDestroyOnLoad(((Object)(((Component)((Transform)(((Component)this).transform))).gameObject)));//keep this object alive between scenes
+        Object.DontDestroyOnLoad(transform.gameObject);//keep this object alive between scenes
     }
 
     public void Update()
     {
         // The clip at index 0 plays for the first 6.5 seconds after a scene loads, then index 1
         // takes over, so the array needs at least two clips.
-        if (((Object)(((AudioSource)(((Component)this).audio)).clip)) == ((Object)(track[0])) && !(Time.timeSinceLevelLoad <= 6.5f))//switch from the intro track to the main menu track after the beginning of the scene
+        if (audio.clip == track[0] && !(Time.timeSinceLevelLoad <= 6.5f))//switch from the intro track to the main menu track after the beginning of the scene
             setNewTrack(1);
     }
 
     public void setNewTrack(int trackNumber)
     {
-        ((AudioSource)(((Component)this).audio)).clip = track[trackNumber];//asign the track
+        audio.clip = track[trackNumber];//asign the track
         toggleMusic();//start or stop the music depending on the settings
     }
 
@@ -44,19 +44,19 @@ public class musicPlayerScript : MonoBehaviour
         // stays off.
         if (PlayerPrefs.GetInt("music") == 1 && Application.loadedLevelName != "loadingscreen" && PlayerPrefs.GetInt("sound") == 1) //if music and sound are enabled and this is not the loading screen
         {
-            ((AudioSource)(((Component)this).audio)).Play();
+            audio.Play();
             StartCoroutine_Auto(checkNextTrack());//coroutine for checking when next song shoud play
         }
         else//if music is turned off, on the loading screen, or sound is set off then stop the music
-            ((AudioSource)(((Component)this).audio)).Stop();
+            audio.Stop();
     }
 
     public System.Collections.IEnumerator checkNextTrack()//check next track
     {
         // Checked once per second, so the next track can start up to one second after the previous
         // one ends.
-        while (((AudioSource)(((Component)this).audio)).isPlaying)//wait until it stops playing something (and restarts with a new track)
-            yield return (WaitForSeconds)(new WaitForSeconds(1));
+        while (audio.isPlaying)//wait until it stops playing something (and restarts with a new track)
+            yield return new WaitForSeconds(1);
         if (Application.loadedLevelName == "mainMenu")
             currentTrack = 1;//force the main menu track
         else

@@ -24,7 +24,7 @@ public class bombScript : MonoBehaviour
 	public virtual void Start()
 	{
 		this.fireTime = Time.time;
-		(((Animation)((Component)((Component)this).transform.FindChild("sparks")).animation)["sparksMove"]).speed = 0.2f;
+		transform.FindChild("sparks").animation["sparksMove"].speed = 0.2f;
 	}
 
 	public virtual void Update()
@@ -74,7 +74,7 @@ public class bombScript : MonoBehaviour
 				continue;
 			}
 			// Only rigidbodies on layer 10 are pushed.
-			if ((bool)collider.rigidbody && collider.gameObject.layer == 10)
+			if (collider.rigidbody && collider.gameObject.layer == 10)
 			{
 				// Force is scaled by mass so light and heavy bodies get the same acceleration.
 				collider.rigidbody.AddExplosionForce(this.explosionForce * collider.rigidbody.mass, explostionPos, this.xplosionRadius, 0, ForceMode.Force);
@@ -106,7 +106,7 @@ public class bombScript : MonoBehaviour
 		this.rigidbody.AddRelativeTorque(((Vector3)projectileProps["relativeTorgue"]));
 		// Marks the bomb fired only after it is both moving and spinning; either being zero keeps
 		// it waiting.
-		while (((Rigidbody)((Component)this.transform).rigidbody).velocity.magnitude == 0 || ((Rigidbody)((Component)this.transform).rigidbody).angularVelocity.magnitude == 0)
+		while (this.transform.rigidbody.velocity.magnitude == 0 || this.transform.rigidbody.angularVelocity.magnitude == 0)
 		{
 			yield return null;
 		}
@@ -115,7 +115,7 @@ public class bombScript : MonoBehaviour
 
 	public virtual void playSound(float volume, AudioClip[] soundArray)
 	{
-		this.gameObject.audio.clip = soundArray[((int)Mathf.Ceil(UnityEngine.Random.Range(0, ((int)soundArray.Length))))];
+		this.gameObject.audio.clip = soundArray[((int)Mathf.Ceil(UnityEngine.Random.Range(0, soundArray.Length)))];
 		this.gameObject.audio.volume = PlayerPrefs.GetInt("sound") * volume;
 		this.gameObject.audio.Play();
 	}

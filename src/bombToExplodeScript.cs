@@ -16,8 +16,8 @@ public class bombToExplodeScript : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Start()
 	{
-		MeshFilter MF = (MeshFilter)((MeshFilter)((Component)this).GetComponent(typeof( MeshFilter)));
-		MeshRenderer MR = (MeshRenderer)((MeshRenderer)((Component)this).GetComponent(typeof( MeshRenderer)));
+		MeshFilter MF = (MeshFilter)GetComponent(typeof( MeshFilter));
+		MeshRenderer MR = (MeshRenderer)GetComponent(typeof( MeshRenderer));
 		Mesh M = MF.mesh;
 		Vector3[] verts = M.vertices;
 		Vector3[] normals = M.normals;
@@ -28,7 +28,7 @@ public class bombToExplodeScript : MonoBehaviour
 		{
 			int[] indices = M.GetTriangles(submesh);
 			int i = 0;
-			while (i < ((int)indices.Length))
+			while (i < indices.Length)
 			{
 				Vector3[] newVerts = new Vector3[3];
 				Vector3[] newNormals = new Vector3[3];

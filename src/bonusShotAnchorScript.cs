@@ -29,7 +29,7 @@ public class bonusShotAnchorScript : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		this.rotateAnimation = ((Animation)((Component)this.menuBackground).GetComponent(typeof( Animation)));
+		this.rotateAnimation = ((Animation)this.menuBackground.GetComponent(typeof( Animation)));
 	}
 
 	/// <summary>
@@ -116,7 +116,7 @@ public class bonusShotAnchorScript : MonoBehaviour
 		this.menuOpacityTexture.gameObject.SetActive(true);
 		this.menuBackground.SetActive(true);
 		// Waits for the menu background animation to finish before opening the shop.
-		while (((Animation)this.rotateAnimation).isPlaying)
+		while (this.rotateAnimation.isPlaying)
 		{
 			yield return null;
 		}

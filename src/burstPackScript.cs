@@ -20,7 +20,7 @@ public class burstPackScript : MonoBehaviour
 
   public burstPackScript() => this.numberOfPellets = 7;
 
-  public virtual void Start() => this.cursor = (GameObject) Instantiate((Object) this.centreCursor, this.transform.position, this.transform.rotation);
+  public virtual void Start() => this.cursor = (GameObject) Instantiate(this.centreCursor, this.transform.position, this.transform.rotation);
 
   public virtual IEnumerator SetFired(Hashtable projectileProps)
   {
@@ -31,16 +31,16 @@ public class burstPackScript : MonoBehaviour
     int index = 0;
     while (index < this.numberOfPellets)
     {
-      GameObject pelletInstance = (GameObject) Instantiate((Object) this.pellet, this.transform.position, this.transform.rotation);
-      pelletInstance.SendMessage("SetFired", (object) projectileProps);
+      GameObject pelletInstance = (GameObject) Instantiate(this.pellet, this.transform.position, this.transform.rotation);
+      pelletInstance.SendMessage("SetFired", projectileProps);
       this.pellets[index] = pelletInstance;
       ++index;
     }
     // Waits until the physics step has given this body both linear and angular motion before
     // handing the camera over.
-    while (!(Object) this.pellet || (this.transform.rigidbody.velocity.magnitude == 0 || this.transform.rigidbody.angularVelocity.magnitude == 0))
-      yield return (object) null;
-    GameObject.FindGameObjectWithTag("MainCamera").SendMessage("setProjectile", (object) this.cursor);
+    while (!this.pellet || (this.transform.rigidbody.velocity.magnitude == 0 || this.transform.rigidbody.angularVelocity.magnitude == 0))
+      yield return null;
+    GameObject.FindGameObjectWithTag("MainCamera").SendMessage("setProjectile", this.cursor);
   }
 
   public virtual void FixedUpdate()
@@ -52,7 +52,7 @@ public class burstPackScript : MonoBehaviour
     int index = 0;
     while (index < this.numberOfPellets)
     {
-      if ((bool) (Object) this.pellets[index])
+      if (this.pellets[index])
       {
         anyRemaining = true;
         moveCursor = true;
@@ -63,8 +63,8 @@ public class burstPackScript : MonoBehaviour
     // The pack and its cursor outlive the pellets only until the last one is destroyed.
     if (!anyRemaining)
     {
-      Object.Destroy((Object) this.cursor);
-      Object.Destroy((Object) this.gameObject);
+      Object.Destroy(this.cursor);
+      Object.Destroy(this.gameObject);
     }
     if (moveCursor)
     {
@@ -72,21 +72,21 @@ public class burstPackScript : MonoBehaviour
       index = 0;
       while (index < this.numberOfPellets)
       {
-        if ((bool) (Object) this.pellets[index])
+        if (this.pellets[index])
           positionSum += this.pellets[index].transform.position;
         ++index;
       }
       // Average of the live pellets; remainingPellets is nonzero here because moveCursor is set
       // only when at least one pellet exists.
-      this.cameraLookPosition = positionSum / (float) this.remainingPellets;
+      this.cameraLookPosition = positionSum / this.remainingPellets;
       // Eases the cursor a tenth of the way per 0.01 s of frame time instead of snapping, which
       // keeps the camera steady as pellets vanish.
       this.cursor.transform.position = Vector3.Lerp(this.cursor.transform.position, this.cameraLookPosition, Time.deltaTime * 10f);
     }
     // cursorSet makes the camera hand-off happen once, the first step the cursor exists.
-    if (!(bool) (Object) this.cursor || this.cursorSet)
+    if (!this.cursor || this.cursorSet)
       return;
     this.cursorSet = true;
-    GameObject.FindGameObjectWithTag("MainCamera").SendMessage("setProjectile", (object) this.cursor);
+    GameObject.FindGameObjectWithTag("MainCamera").SendMessage("setProjectile", this.cursor);
   }
 }

@@ -40,11 +40,11 @@ public class burstPelletScript : MonoBehaviour
     // during the one-second wait.
     if (this.fired == expected && !this.destroyed)
     {
-      yield return (object) new WaitForSeconds(1f);
+      yield return new WaitForSeconds(1f);
       this.destroyed = true;
-      ParticleSystem poofInstance = (ParticleSystem) Instantiate((Object) this.destroyPoof, this.transform.position, this.transform.rotation);
+      ParticleSystem poofInstance = (ParticleSystem) Instantiate(this.destroyPoof, this.transform.position, this.transform.rotation);
       poofInstance.Emit(20);
-      Object.Destroy((Object) this.gameObject);
+      Object.Destroy(this.gameObject);
     }
   }
 
@@ -52,7 +52,7 @@ public class burstPelletScript : MonoBehaviour
   {
     // Ignores soft hits (relative speed 5 or below) and repeats within 0.2 s, so a rolling pellet
     // does not play a stream of clips.
-    if ((double) collision.relativeVelocity.magnitude <= 5.0 || (double) Time.time - (double) this.soundPlayTime <= 0.20000000298023224)
+    if (collision.relativeVelocity.magnitude <= 5 || Time.time - this.soundPlayTime <= 0.2f)
       return;
     this.soundPlayTime = Time.time;
     // Volume grows with impact speed: 10 gives 0.5, 20 or more gives the full 1.
@@ -61,11 +61,11 @@ public class burstPelletScript : MonoBehaviour
 
   public virtual IEnumerator SetFired(Hashtable projectileProps)
   {
-    this.transform.parent = (Transform) null;
-    float angleX = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(projectileProps[(object) "angleX"]);
-    float angleY = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(projectileProps[(object) "angleY"]);
-    Vector3 relativeForce = (Vector3) projectileProps[(object) "relativeForce"];
-    Vector3 relativeTorgue = (Vector3) projectileProps[(object) "relativeTorgue"];
+    this.transform.parent = null;
+    float angleX = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(projectileProps["angleX"]);
+    float angleY = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(projectileProps["angleY"]);
+    Vector3 relativeForce = (Vector3) projectileProps["relativeForce"];
+    Vector3 relativeTorgue = (Vector3) projectileProps["relativeTorgue"];
     // Integer Random.Range excludes the upper bound, so the spread is -5 to 4 degrees.
     float newAngleX = angleX + UnityEngine.Random.Range(-5, 5);
     Vector3 eulerAngles = this.transform.localEulerAngles;
@@ -80,19 +80,19 @@ public class burstPelletScript : MonoBehaviour
     // fired is only set once the forces have taken effect, otherwise Update would see zero speed
     // and destroy the pellet at launch.
     while (this.transform.rigidbody.velocity.magnitude == 0 || this.transform.rigidbody.angularVelocity.magnitude == 0)
-      yield return (object) null;
+      yield return null;
     this.fired = true;
-    yield return (object) new WaitForSeconds(1f);
+    yield return new WaitForSeconds(1f);
     // Switched to layer 16 one second after launch.
     this.gameObject.layer = 16;
   }
 
   public virtual void playSound(float volume)
   {
-    this.gameObject.audio.clip = this.sounds[(int) Mathf.Ceil((float) UnityEngine.Random.Range(0, this.sounds.Length))];
+    this.gameObject.audio.clip = this.sounds[(int) Mathf.Ceil(UnityEngine.Random.Range(0, this.sounds.Length))];
     // The "sound" preference scales volume (0 mutes); a quarter of it plays so seven pellets stay
     // quiet together.
-    this.gameObject.audio.volume = 0.25f * (float) PlayerPrefs.GetInt("sound") * volume;
+    this.gameObject.audio.volume = 0.25f * PlayerPrefs.GetInt("sound") * volume;
     this.gameObject.audio.Play();
   }
 }

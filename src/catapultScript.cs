@@ -66,7 +66,7 @@ public class catapultScript : MonoBehaviour
     this.fireSensitivity = 120f;
     this.silaMin = 3000;
     this.silaMax = 11000;
-    this.firePower = (float) this.silaMin;
+    this.firePower = this.silaMin;
   }
 
   public virtual void Start()
@@ -76,7 +76,7 @@ public class catapultScript : MonoBehaviour
     // position, so both must use the same constant.
     int springStrength = this.silaMin / this.springConst;
     JointSpring spring = this.motor.rigidbody.hingeJoint.spring;
-    spring.spring = (float) springStrength;
+    spring.spring = springStrength;
     this.motor.rigidbody.hingeJoint.spring = spring;
     this.motor.rigidbody.hingeJoint.useSpring = false;
     this.lever.animation["leverAnimation"].speed = 0.0f;
@@ -95,17 +95,17 @@ public class catapultScript : MonoBehaviour
   {
     // Mouse position as a percentage of the screen so thresholds such as the 70% fire zone hold at
     // any resolution.
-    float mouseXPercent = (float) Input.mousePosition.x / (float) Screen.width * 100f;
-    float mouseYPercent = (float) Input.mousePosition.y / (float) Screen.height * 100f;
+    float mouseXPercent = Input.mousePosition.x / Screen.width * 100f;
+    float mouseYPercent = Input.mousePosition.y / Screen.height * 100f;
     if (Input.GetMouseButtonDown(0))
     {
-      this.defaultMousePos = (Vector2) Input.mousePosition;
-      this.defaultMousePosXPercentage = (float) Input.mousePosition.x / (float) Screen.width * 100f;
-      this.defaultMousePosYPercentage = (float) Input.mousePosition.y / (float) Screen.height * 100f;
+      this.defaultMousePos = Input.mousePosition;
+      this.defaultMousePosXPercentage = Input.mousePosition.x / Screen.width * 100f;
+      this.defaultMousePosYPercentage = Input.mousePosition.y / Screen.height * 100f;
       if (this.checkIfCanFire(mouseXPercent))
       {
-        this.firePower = (float) this.silaMin;
-        float springStrength = this.firePower / (float) this.springConst;
+        this.firePower = this.silaMin;
+        float springStrength = this.firePower / this.springConst;
         JointSpring spring = this.motor.rigidbody.hingeJoint.spring;
         spring.spring = springStrength;
         this.motor.rigidbody.hingeJoint.spring = spring;
@@ -134,29 +134,29 @@ public class catapultScript : MonoBehaviour
         this.oldRotation = this.motor.transform.rotation;
         // Drag origin is reset each frame, so rotation follows the per-frame movement rather than
         // the total drag distance.
-        this.defaultMousePosXPercentage = (float) Input.mousePosition.x / (float) Screen.width * 100f;
-        this.defaultMousePosYPercentage = (float) Input.mousePosition.y / (float) Screen.height * 100f;
+        this.defaultMousePosXPercentage = Input.mousePosition.x / Screen.width * 100f;
+        this.defaultMousePosYPercentage = Input.mousePosition.y / Screen.height * 100f;
         // Euler angles come back in 0–360; these clamps keep yaw within ±90 and pitch within ±15
         // of zero, snapping to the nearer limit.
-        if ((double) this.podstava.transform.localEulerAngles.y > 90.0 && (double) this.podstava.transform.localEulerAngles.y < 180.0)
+        if (this.podstava.transform.localEulerAngles.y > 90 && this.podstava.transform.localEulerAngles.y < 180)
         {
           angles = this.podstava.transform.localEulerAngles;
           angles.y = 90f;
           this.podstava.transform.localEulerAngles = angles;
         }
-        if ((double) this.podstava.transform.localEulerAngles.y < 270.0 && (double) this.podstava.transform.localEulerAngles.y > 180.0)
+        if (this.podstava.transform.localEulerAngles.y < 270 && this.podstava.transform.localEulerAngles.y > 180)
         {
           angles = this.podstava.transform.localEulerAngles;
           angles.y = 270f;
           this.podstava.transform.localEulerAngles = angles;
         }
-        if ((double) this.podstava.transform.localEulerAngles.x > 15.0 && (double) this.podstava.transform.localEulerAngles.x < 180.0)
+        if (this.podstava.transform.localEulerAngles.x > 15 && this.podstava.transform.localEulerAngles.x < 180)
         {
           angles = this.podstava.transform.localEulerAngles;
           angles.x = 15f;
           this.podstava.transform.localEulerAngles = angles;
         }
-        if ((double) this.podstava.transform.localEulerAngles.x < 345.0 && (double) this.podstava.transform.localEulerAngles.x > 180.0)
+        if (this.podstava.transform.localEulerAngles.x < 345 && this.podstava.transform.localEulerAngles.x > 180)
         {
           angles = this.podstava.transform.localEulerAngles;
           angles.x = 345f;
@@ -172,22 +172,22 @@ public class catapultScript : MonoBehaviour
       this.canFire = true;
     }
     // Leaving the right 30% of the screen cancels the pull.
-    if ((double) mouseXPercent < 70.0)
+    if (mouseXPercent < 70)
       this.canFire = false;
     if (this.canFire)
     {
       float pullDistance = mouseYPercent - this.defaultMousePosYPercentage;
       // Dragging down raises power: each percent of screen height adds 120, clamped to 3000–11000.
-      this.firePower = (float) this.silaMin - pullDistance * this.fireSensitivity;
+      this.firePower = this.silaMin - pullDistance * this.fireSensitivity;
       float powerPercent = 0.0f;
-      if ((double) this.firePower > (double) this.silaMax)
-        this.firePower = (float) this.silaMax;
-      if ((double) this.firePower < (double) this.silaMin)
-        this.firePower = (float) this.silaMin;
+      if (this.firePower > this.silaMax)
+        this.firePower = this.silaMax;
+      if (this.firePower < this.silaMin)
+        this.firePower = this.silaMin;
       // Lever position is read from the spring set on the previous frame: (spring*3 - 3000) /
       // 8000, e.g. 7000 maps to 0.5.
-      this.lever.animation["leverAnimation"].normalizedTime = (this.motor.rigidbody.hingeJoint.spring.spring * (float) this.springConst - (float) this.silaMin) / (float) (this.silaMax - this.silaMin);
-      if ((double) this.lever.animation["leverAnimation"].normalizedTime == 0.0)
+      this.lever.animation["leverAnimation"].normalizedTime = (this.motor.rigidbody.hingeJoint.spring.spring * this.springConst - this.silaMin) / (this.silaMax - this.silaMin);
+      if (this.lever.animation["leverAnimation"].normalizedTime == 0)
       {
         this.lever.renderer.material.color = Color.gray;
         this.impactIcon.SetActive(false);
@@ -201,15 +201,15 @@ public class catapultScript : MonoBehaviour
         this.powerIndicator.text = Mathf.Ceil(this.lever.animation["leverAnimation"].normalizedTime * 100f).ToString() + "%";
         powerPercent = Mathf.Ceil(this.lever.animation["leverAnimation"].normalizedTime * 100f);
         // Plays an aim tick every 10 percent of power change.
-        if ((double) Mathf.Abs(this.lastPosition - powerPercent) >= 10.0)
+        if (Mathf.Abs(this.lastPosition - powerPercent) >= 10)
         {
           this.lastPosition = powerPercent;
-          GameObject.FindGameObjectWithTag("genericSoundPlayer").SendMessage("playAim", (object) this.lastPosition);
+          GameObject.FindGameObjectWithTag("genericSoundPlayer").SendMessage("playAim", this.lastPosition);
         }
         this.trailForecast.SetActive(true);
         this.impactIcon.SetActive(true);
       }
-      float springStrength = this.firePower / (float) this.springConst;
+      float springStrength = this.firePower / this.springConst;
       JointSpring spring = this.motor.rigidbody.hingeJoint.spring;
       spring.spring = springStrength;
       this.motor.rigidbody.hingeJoint.spring = spring;
@@ -227,7 +227,7 @@ public class catapultScript : MonoBehaviour
     if (Input.GetMouseButtonUp(0) && this.canFire)
     {
       // A release at the minimum power never fires.
-      if (this.canFire && (double) this.firePower > (double) this.silaMin)
+      if (this.canFire && this.firePower > this.silaMin)
         this.fire();
       this.canFire = false;
       this.lever.animation["leverAnimation"].normalizedTime = 0.0f;
@@ -236,46 +236,46 @@ public class catapultScript : MonoBehaviour
     }
     // When the arm swings to the spring target, the real projectile replaces the dummy and is
     // launched once; projectileReadyToFire is cleared so later frames skip this.
-    if ((double) this.motor.rigidbody.hingeJoint.angle >= (double) this.motor.rigidbody.hingeJoint.spring.targetPosition)
+    if (this.motor.rigidbody.hingeJoint.angle >= this.motor.rigidbody.hingeJoint.spring.targetPosition)
     {
-      if (this.state == this.FIRED && (bool) (Object) this.projectileReadyToFire)
+      if (this.state == this.FIRED && this.projectileReadyToFire)
       {
         this.dummyProjectile.SetActive(false);
-        GameObject projectile = (GameObject) Instantiate((Object) this.projectileReadyToFire, this.poofPosition.position, Quaternion.identity);
+        GameObject projectile = (GameObject) Instantiate(this.projectileReadyToFire, this.poofPosition.position, Quaternion.identity);
         Hashtable projectileProps = new Hashtable();
-        projectileProps[(object) "angleX"] = (object) (this.defaultCatapultRotationX + this.motor.rigidbody.hingeJoint.spring.targetPosition);
-        projectileProps[(object) "angleY"] = (object) this.transform.eulerAngles.y;
-        projectileProps[(object) "relativeForce"] = (object) (Vector3.forward * this.firePower);
-        projectileProps[(object) "relativeTorgue"] = (object) new Vector3((float) UnityEngine.Random.Range(-1000, 1000), (float) UnityEngine.Random.Range(-1000, 1000), (float) UnityEngine.Random.Range(-1000, 1000));
-        projectile.SendMessage("SetFired", (object) projectileProps);
-        this.projectileSpawn.SendMessage("popFirst", (object) projectile);
-        this.projectileReadyToFire = (GameObject) null;
+        projectileProps["angleX"] = this.defaultCatapultRotationX + this.motor.rigidbody.hingeJoint.spring.targetPosition;
+        projectileProps["angleY"] = this.transform.eulerAngles.y;
+        projectileProps["relativeForce"] = Vector3.forward * this.firePower;
+        projectileProps["relativeTorgue"] = new Vector3(UnityEngine.Random.Range(-1000, 1000), UnityEngine.Random.Range(-1000, 1000), UnityEngine.Random.Range(-1000, 1000));
+        projectile.SendMessage("SetFired", projectileProps);
+        this.projectileSpawn.SendMessage("popFirst", projectile);
+        this.projectileReadyToFire = null;
       }
       this.motor.rigidbody.hingeJoint.useSpring = false;
     }
-    if ((bool) (Object) this.projectileReadyToFire && (bool) (Object) this.dummyProjectile)
+    if (this.projectileReadyToFire && this.dummyProjectile)
     {
       this.dummyProjectile.SetActive(true);
-      GameObject poofInstance = (GameObject) null;
+      GameObject poofInstance = null;
       // poofed is reset by setDummyProjectile, so the reload poof and sound play once per loaded
       // dummy.
-      if (!this.poofed && !(bool) (Object) poofInstance)
+      if (!this.poofed && !poofInstance)
       {
         this.poofed = true;
-        poofInstance = (GameObject) Instantiate((Object) this.poof, this.poofPosition.position, Quaternion.identity);
+        poofInstance = (GameObject) Instantiate(this.poof, this.poofPosition.position, Quaternion.identity);
         this.playSound(this.reloadSound);
-        Object.Destroy((Object) poofInstance, 2f);
+        Object.Destroy(poofInstance, 2f);
       }
     }
-    GameObject.FindGameObjectWithTag("fingerPrint").SendMessage("setShow", (object) this.canMove);
+    GameObject.FindGameObjectWithTag("fingerPrint").SendMessage("setShow", this.canMove);
     if (this.fireIcon.gameObject.activeSelf)
-      this.fireIcon.SendMessage("setDrag", (object) this.canFire);
+      this.fireIcon.SendMessage("setDrag", this.canFire);
   }
 
   public virtual IEnumerator setProjectileReadyToFire(GameObject proj)
   {
     // The one-second delay keeps the fire icon hidden until the reload has settled.
-    yield return (object) new WaitForSeconds(1f);
+    yield return new WaitForSeconds(1f);
     this.projectileReadyToFire = proj;
     if (this.state == this.READY && !this.observing)
       this.fireIcon.guiTexture.enabled = true;
@@ -286,7 +286,7 @@ public class catapultScript : MonoBehaviour
     this.playSound(this.fireSound);
     this.state = this.FIRED;
     this.motor.rigidbody.hingeJoint.useSpring = true;
-    this.mainCamera.SendMessage("setProjectile", (object) this.dummyProjectile.gameObject);
+    this.mainCamera.SendMessage("setProjectile", this.dummyProjectile.gameObject);
   }
 
   public virtual void reload() => this.projectileSpawn.SendMessage("reload");
@@ -311,19 +311,19 @@ public class catapultScript : MonoBehaviour
 
   public virtual void setDummyProjectile(GameObject dummy)
   {
-    if ((bool) (Object) this.dummyProjectile)
+    if (this.dummyProjectile)
       this.dummyProjectile.SetActive(false);
     this.dummyProjectile = dummy;
     this.poofed = false;
   }
 
-  public virtual bool checkIfCanMove() => !this.fireIcon.guiTexture.HitTest(Input.mousePosition) && this.state == this.READY && !this.canFire && !this.observing && !this.opacity.gameObject.activeSelf && !this.menuOpacity.gameObject.activeSelf && !(bool) (Object) GameObject.FindGameObjectWithTag("tutorial");
+  public virtual bool checkIfCanMove() => !this.fireIcon.guiTexture.HitTest(Input.mousePosition) && this.state == this.READY && !this.canFire && !this.observing && !this.opacity.gameObject.activeSelf && !this.menuOpacity.gameObject.activeSelf && !GameObject.FindGameObjectWithTag("tutorial");
 
   /// <summary>
   /// Fire needs the press on the fire icon in the right 30% of the screen, a loaded projectile,
   /// READY state and no overlay, menu or tutorial open.
   /// </summary>
-  public virtual bool checkIfCanFire(float mousePosXPercentage) => (double) mousePosXPercentage > 70.0 && this.fireIcon.guiTexture.HitTest(Input.mousePosition) && (bool) (Object) this.projectileReadyToFire && this.state == this.READY && !this.observing && !this.opacity.gameObject.activeSelf && !this.menuOpacity.gameObject.activeSelf && !(bool) (Object) GameObject.FindGameObjectWithTag("tutorial");
+  public virtual bool checkIfCanFire(float mousePosXPercentage) => mousePosXPercentage > 70 && this.fireIcon.guiTexture.HitTest(Input.mousePosition) && this.projectileReadyToFire && this.state == this.READY && !this.observing && !this.opacity.gameObject.activeSelf && !this.menuOpacity.gameObject.activeSelf && !GameObject.FindGameObjectWithTag("tutorial");
 
   /// <summary>
   /// Returns false when the pointer is over any GUI element.
@@ -346,7 +346,7 @@ public class catapultScript : MonoBehaviour
   {
     this.gameObject.audio.clip = sound;
     // The "sound" preference is used directly as volume, so 0 mutes and 1 is full.
-    this.gameObject.audio.volume = (float) PlayerPrefs.GetInt("sound");
+    this.gameObject.audio.volume = PlayerPrefs.GetInt("sound");
     this.gameObject.audio.Play();
   }
 }

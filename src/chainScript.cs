@@ -31,15 +31,15 @@ public class chainScript : MonoBehaviour
     }
     // With no child links the average is 0/0 (NaN), the comparison fails and the chain is never
     // removed.
-    if (!(totalSpeed / (float) linkCount <= 0.15f))
+    if (!(totalSpeed / linkCount <= 0.15f))
       moving = true;
     else if (!moving)
-      Object.Destroy((Object) this.gameObject, 1f);
+      Object.Destroy(this.gameObject, 1f);
   }
 
   public virtual void SetFired()
   {
-    this.transform.parent = (Transform) null;
+    this.transform.parent = null;
     this.fired = true;
   }
 }

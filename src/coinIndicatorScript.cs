@@ -57,7 +57,7 @@ public class coinIndicatorScript : MonoBehaviour
       return;
     this.buyEffect.Emit(100);
     // The "sound" preference as volume: 0 mutes, 1 is full.
-    this.audio.volume = (float) PlayerPrefs.GetInt("sound");
+    this.audio.volume = PlayerPrefs.GetInt("sound");
     this.audio.Play();
   }
 }

@@ -143,7 +143,7 @@ public class commonBlockScript : MonoBehaviour {
 	public virtual void prepareShards() {
 		// Larger blocks are subdivided once above size 8 and again above 15 so they break into
 		// more triangles.
-		var subdivideAmount = (int)(Mathf.CeilToInt(gameObject.transform.localScale.magnitude));
+		var subdivideAmount = Mathf.CeilToInt(gameObject.transform.localScale.magnitude);
 		if (subdivideAmount > 8) {
 			((meshSubdivisionScript)gameObject.GetComponent(typeof(meshSubdivisionScript))).subdivide(false);
 		}
@@ -219,7 +219,7 @@ public class commonBlockScript : MonoBehaviour {
 	
 	public virtual void playSound(float volume, AudioClip[] soundArray) {
 		// Range(0, Length) on ints excludes Length, so the index stays within the array.
-		gameObject.audio.clip = soundArray[(int)(Mathf.CeilToInt(UnityEngine.Random.Range(0, soundArray.Length)))];
+		gameObject.audio.clip = soundArray[Mathf.CeilToInt(UnityEngine.Random.Range(0, soundArray.Length))];
 		// The sound preference is used as a 0 or 1 volume multiplier.
 		gameObject.audio.volume = (PlayerPrefs.GetInt("sound") * volume);
 		gameObject.audio.Play();

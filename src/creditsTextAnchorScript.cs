@@ -34,7 +34,7 @@ public class creditsTextAnchorScript : MonoBehaviour {
 		var yPosition = 0;
 		var pos = transform.localPosition;
 		
-		pos.y = yPosition;
+		pos.y = 0;
 		transform.localPosition = pos;
 	}
 	

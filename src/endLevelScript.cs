@@ -120,8 +120,8 @@ public class endLevelScript : MonoBehaviour
 			{
 				yield return null;
 			}
-			 ((Component) this.headerFailed).gameObject.SetActive(false);
-			 ((Component) this.headerComplete).gameObject.SetActive(true);
+			 this.headerFailed.gameObject.SetActive(false);
+			 this.headerComplete.gameObject.SetActive(true);
 			this.nextLevel.SetActive(true);
 			this.StartCoroutine(this.setScore(0));
 			while (!this.scoreSet)
@@ -160,8 +160,8 @@ public class endLevelScript : MonoBehaviour
 		{
 			yield return null;
 		}
-		 ((Component) this.headerFailed).gameObject.SetActive(true);
-		 ((Component) this.headerComplete).gameObject.SetActive(false);
+		 this.headerFailed.gameObject.SetActive(true);
+		 this.headerComplete.gameObject.SetActive(false);
 		this.nextLevel.SetActive(false);
 		// A failed first attempt earns a tenth of the score; a replay keeps the 0.25 set in
 		// setScoreModificator.
@@ -204,9 +204,9 @@ public class endLevelScript : MonoBehaviour
 		for (; i < len; i++)
 		{
 			// Icons destroyed since the search are skipped.
-			if (array[i])
+			if (iconArray[i])
 			{
-				array[i].SendMessage("moveToScore");
+				iconArray[i].SendMessage("moveToScore");
 				yield return new WaitForSeconds(1.2f);
 			}
 		}
@@ -238,10 +238,10 @@ public class endLevelScript : MonoBehaviour
 			{
 				// Integer division: for scoreEnd 2350 each step adds 23, so the loop may
 				// overshoot; the final text is reset from "levelScore" below.
-				this.scoreBegin += (int) Mathf.Max(Mathf.Ceil((float) (this.scoreEnd / 100)), 1f);
+				this.scoreBegin += (int) Mathf.Max(Mathf.Ceil(this.scoreEnd / 100), 1f);
 				// Integer division happens before the multiplier, so with scoreEnd 2350 and
 				// modifier 0.25 each step adds ceil(5.75) = 6.
-				this.cumulativeScore = (int)(this.cumulativeScore + Mathf.Max(((float) Mathf.Ceil(this.scoreEnd / 100 * this.scoreModificator)), 1f));
+				this.cumulativeScore = (int)(this.cumulativeScore + Mathf.Max(Mathf.Ceil(this.scoreEnd / 100 * this.scoreModificator), 1f));
 				this.scoreValue.text = this.scoreBegin.ToString();
 				this.checkCredits();
 				yield return new WaitForSeconds(0.02f);

@@ -120,7 +120,7 @@ public class explosiveBlockScript : MonoBehaviour {
 		if(!destroyable) return;
 		
 		// Calculate the impact damage
-		float impactDamage = (float)0;
+		float impactDamage = 0;
 		// Hits from layer 10 or 16 count the other body's mass as well; such colliders need a
 		// Rigidbody.
 		if( collision.gameObject.layer == 10 || collision.gameObject.layer == 16){ // 10 = Wood, 16 = Metal

@@ -30,7 +30,7 @@ public partial class loadCinematicMenuScript : MonoBehaviour
             return;
         GameObject.FindGameObjectWithTag("menuSoundPlayer").SendMessage("playClick");
         // The object's own name is the scene name the loading screen will load.
-        GameObject.FindGameObjectWithTag("loading").SendMessage("setLevelToLoad", (object)gameObject.name);
+        GameObject.FindGameObjectWithTag("loading").SendMessage("setLevelToLoad", gameObject.name);
         Application.LoadLevel("loadingscreen");
     }
 

@@ -44,7 +44,7 @@ public partial class loadLevelMenuScript : MonoBehaviour
         if (cameraAnimation.isPlaying || playable == false)
             return;
         GameObject.FindGameObjectWithTag("menuSoundPlayer").SendMessage("playClick");
-        GameObject.FindGameObjectWithTag("loading").SendMessage("setLevelToLoad", (object)gameObject.name);
+        GameObject.FindGameObjectWithTag("loading").SendMessage("setLevelToLoad", gameObject.name);
         // A new music track is chosen before leaving the menu.
         GameObject.FindGameObjectWithTag("musicPlayer").SendMessage("setRandomTrack");
         Application.LoadLevel("loadingscreen");

@@ -15,7 +15,7 @@ public partial class mainCameraMenuScript : MonoBehaviour
         if (PlayerPrefs.GetInt("menuFromGame") == 1)
         {
             goToDefaultPosition();
-            GameObject.FindGameObjectWithTag("musicPlayer").SendMessage("setNewTrack", (object)1);
+            GameObject.FindGameObjectWithTag("musicPlayer").SendMessage("setNewTrack", 1);
             PlayerPrefs.SetInt("menuFromGame", 0);
         }
         else

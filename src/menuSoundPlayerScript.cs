@@ -32,8 +32,8 @@ public partial class menuSoundPlayerScript : MonoBehaviour
         // The settings are applied a tenth of a second after start.
         yield return new WaitForSeconds(0.1f);
         // The int setting becomes the volume directly: 0 mutes and 1 is full volume.
-        AudioListener.volume = (float)PlayerPrefs.GetInt("sound");
-        audio.volume = (float)PlayerPrefs.GetInt("sound");
+        AudioListener.volume = PlayerPrefs.GetInt("sound");
+        audio.volume = PlayerPrefs.GetInt("sound");
     }
 
     public virtual void Main()

@@ -31,7 +31,7 @@ public class mirrorOutroScript : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)this.renderer && (bool)this.mirrorObject)
+		if (this.renderer && this.mirrorObject)
 		{
 			this.mirrorObject.renderer.enabled = this.renderer.enabled;
 			this.mirrorObject.renderer.material = this.renderer.material;
@@ -48,7 +48,7 @@ public class mirrorOutroScript : MonoBehaviour
 
 	public virtual void updateRenderer()
 	{
-		if ((bool)this.renderer && (bool)this.mirrorObject)
+		if (this.renderer && this.mirrorObject)
 		{
 			this.mirrorObject.renderer.enabled = this.renderer.enabled;
 			this.mirrorObject.renderer.material = this.renderer.material;

@@ -23,11 +23,11 @@ public class outroCamera : MonoBehaviour
 		// is cut short.
 		PlayerPrefs.SetInt("level_101_1_playable", 1);
 		PlayerPrefs.Save();
-		Animation cameraAnimation = ((Animation)((Component)this).GetComponent(typeof( Animation)));
+		Animation cameraAnimation = (Animation)this.GetComponent(typeof( Animation));
 		this.text.text = "Is this madness over?";
 		// Holds the first caption until the camera animation already playing at start has
 		// finished.
-		while (((Animation)((Component)this).animation).isPlaying)
+		while (this.animation.isPlaying)
 		{
 			yield return null;
 		}
@@ -39,7 +39,7 @@ public class outroCamera : MonoBehaviour
 		yield return new WaitForSeconds(3);
 		this.text.text = "Thank you hero!";
 		yield return new WaitForSeconds(3);
-		((Animation)((Component)cameraAnimation).animation).Play("cameraRotate1");
+		cameraAnimation.animation.Play("cameraRotate1");
 		this.cylinder.SetActive(true);
 		this.text.text = "Wait!";
 		yield return new WaitForSeconds(3);
@@ -48,14 +48,14 @@ public class outroCamera : MonoBehaviour
 		this.text.text = "A cylinder?";
 		yield return new WaitForSeconds(3);
 		this.text.text = "We sense something bad...";
-		((Animation)((Component)cameraAnimation).animation).Play("cameraMoveUnderground");
+		cameraAnimation.animation.Play("cameraMoveUnderground");
 		yield return new WaitForSeconds(3);
 		this.text.text = "Something deep underground.";
 		yield return new WaitForSeconds(5);
 		this.text.text = "To arms!";
 		// Waits for the underground camera move to end; the captions before it run on fixed timers
 		// meanwhile.
-		while (((Animation)((Component)this).animation).isPlaying)
+		while (this.animation.isPlaying)
 		{
 			yield return null;
 		}

@@ -43,7 +43,7 @@ public class outroEnemy : MonoBehaviour
 	{
 		// Range(0, n) on ints never returns n, so the index stays in bounds; an empty array still
 		// fails.
-		this.gameObject.audio.clip = soundArray[((int)Mathf.Ceil(UnityEngine.Random.Range(0, ((int)soundArray.Length))))];
+		this.gameObject.audio.clip = soundArray[((int)Mathf.Ceil(UnityEngine.Random.Range(0, soundArray.Length)))];
 		this.gameObject.audio.volume = PlayerPrefs.GetInt("sound") * volume;
 		this.gameObject.audio.Play();
 	}
@@ -53,11 +53,11 @@ public class outroEnemy : MonoBehaviour
 		this.renderer.enabled = false;
 		this.rigidbody.isKinematic = true;
 		this.rigidbody.collider.enabled = false;
-		((ParticleEmitter)((ParticleEmitter)this.gameObject.GetComponent(typeof( ParticleEmitter)))).particleEmitter.Emit(((int)(this.transform.localScale.magnitude * 100)));
+		((ParticleEmitter)this.gameObject.GetComponent(typeof( ParticleEmitter))).particleEmitter.Emit(((int)(this.transform.localScale.magnitude * 100)));
 		// Waits one frame so the emitted particles can be read back.
 		yield return null;
 		Particle[] particles = this.particleEmitter.particles;
-		for (int i = 0; i < ((int)particles.Length); i++)
+		for (int i = 0; i < particles.Length; i++)
 		{
 			// Particles that start below y = 0 are moved up to 0 so none appear under the ground.
 			if (!(particles[i].position.y >= 0))

@@ -26,7 +26,7 @@ public partial class paginatorBackLevelsMenuScript : MonoBehaviour
     {
         GameObject.FindGameObjectWithTag("menuSoundPlayer").SendMessage("playClick");
         // Moving back always makes the forward button usable again.
-        other.SendMessage("toggleVisibility", (object)true);
+        other.SendMessage("toggleVisibility", true);
         currentChapterIndex = PlayerPrefs.GetInt("currentChapter");
         disableCurrentChapter();
         updateIndex();

@@ -26,7 +26,7 @@ public partial class paginatorFwdLevelsMenuScript : MonoBehaviour
     {
         GameObject.FindGameObjectWithTag("menuSoundPlayer").SendMessage("playClick");
         // Moving forward always makes the back button usable again.
-        other.SendMessage("toggleVisibility", (object)true);
+        other.SendMessage("toggleVisibility", true);
         currentChapterIndex = PlayerPrefs.GetInt("currentChapter");
         disableCurrentChapter();
         updateIndex();

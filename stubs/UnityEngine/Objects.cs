@@ -67,8 +67,6 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
 
-        /// <summary>UnityScript's cast of an object to a component: its Transform, which reaches the rest.</summary>
-        public static explicit operator Component(GameObject go) => go?.transform;
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         /// <summary>In the scene: neither a prefab nor a part of one, nor destroyed.</summary>
