@@ -21,10 +21,8 @@ public class mirrorScript : MonoBehaviour
     /// </summary>
     public System.Collections.IEnumerator Start()
     {
-        Transform thisTransform;//cached transform of this object
         foreach (Component rendererComponent in GetComponentsInChildren(typeof(MeshRenderer)))//use all mesh renderers in children of this object
         {
-            thisTransform = ((Transform)(((Component)rendererComponent).transform));
             mirrorObject = new GameObject("mirror");//create an empty object
             mirrorObject.AddComponent(typeof(MeshFilter));//add all components necessary to make it visible
             mirrorObject.AddComponent(typeof(MeshRenderer));

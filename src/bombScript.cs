@@ -64,11 +64,9 @@ public class bombScript : MonoBehaviour
 		Vector3 explostionPos = this.transform.position;
 		Collider[] colliders = Physics.OverlapSphere(explostionPos, this.xplosionRadius);
 		Collider collider;
-		int i = 0;
-		Collider[] tempArray = colliders;
-		for (int len = ((int)tempArray.Length); i < len; i++)
+		for (int i = 0; i < colliders.Length; i++)
 		{
-			collider = tempArray[i];
+			collider = colliders[i];
 			if (!collider)
 			{
 				continue;

@@ -71,11 +71,9 @@ public class bonusShotScript : MonoBehaviour
 			GameObject.FindGameObjectWithTag("projectileSpawn").SendMessage("rotate", 1);
 			GameObject.FindGameObjectWithTag("bonusShotAnchor").SendMessage("setCanCancel", false);
 			GameObject[] bonusShots = GameObject.FindGameObjectsWithTag("bonusShotButton");
-			int i = 0;
-			GameObject[] tempArray = bonusShots;
-			for (int len = ((int)tempArray.Length); i < len; i++)
+			for (int i = 0; i < bonusShots.Length; i++)
 			{
-				tempArray[i].SendMessage("setCanBeClicked", false);
+				bonusShots[i].SendMessage("setCanBeClicked", false);
 			}
 		}
 	}

@@ -25,20 +25,18 @@ public class burstPelletScript : MonoBehaviour
 
   public virtual void Update()
   {
-    bool expected = true;
     // Only pellets already in flight are cleaned up; a resting pellet before firing has fired
     // false and stays.
-    if ((double) this.rigidbody.velocity.magnitude >= 0.15000000596046448 || this.fired != expected)
+    if (this.rigidbody.velocity.magnitude >= 0.15f || !this.fired)
       return;
     this.StartCoroutine(this.destroy());
   }
 
   public virtual IEnumerator destroy()
   {
-    bool expected = true;
     // destroyed guards the single teardown, though Update may start several of these coroutines
     // during the one-second wait.
-    if (this.fired == expected && !this.destroyed)
+    if (this.fired && !this.destroyed)
     {
       yield return new WaitForSeconds(1f);
       this.destroyed = true;

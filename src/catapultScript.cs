@@ -84,9 +84,8 @@ public class catapultScript : MonoBehaviour
     this.oldPosition = this.motor.transform.position;
     this.oldRotation = this.motor.transform.rotation;
     this.defaultCatapultRotationX = this.podstava.transform.localEulerAngles.x + this.motor.transform.localEulerAngles.x;
-    int forecastAngle = 65;
     Vector3 forecastAngles = this.trailForecast.transform.localEulerAngles;
-    forecastAngles.x = (float) forecastAngle;
+    forecastAngles.x = 65;
     this.trailForecast.transform.localEulerAngles = forecastAngles;
     this.checkGUIButtonClick();
   }
@@ -332,8 +331,7 @@ public class catapultScript : MonoBehaviour
   {
     GUIElement[] guiElements = (GUIElement[]) Object.FindObjectsOfType(typeof (GUIElement));
     int index = 0;
-    int length = guiElements.Length;
-    while (index < length)
+    while (index < guiElements.Length)
     {
       if (guiElements[index].HitTest(Input.mousePosition))
         return false;

@@ -18,8 +18,7 @@ public class chainScript : MonoBehaviour
 
   public virtual void Update()
   {
-    bool expected = true;
-    if (this.fired != expected)
+    if (!this.fired)
       return;
     bool moving = false;
     float totalSpeed = 0.0f;

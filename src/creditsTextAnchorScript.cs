@@ -31,7 +31,6 @@ public class creditsTextAnchorScript : MonoBehaviour {
 	/// Resets the scroll each time the credits are shown.
 	/// </summary>
 	public virtual void OnEnable() {
-		var yPosition = 0;
 		var pos = transform.localPosition;
 		
 		pos.y = 0;

@@ -138,10 +138,9 @@ public class endLevelScript : MonoBehaviour
 	/// </summary>
 	public IEnumerator allShot( GameObject lastShot)
 	{
-		bool expected = true;
 		GameObject.FindGameObjectWithTag("MainCamera").SendMessage("setAllShot");
 		float timeout = Time.time;
-		while ((lastShot || this.checkMovement() == expected) && (Time.time - timeout) < 60)
+		while ((lastShot || this.checkMovement()) && (Time.time - timeout) < 60)
 		{
 			if (this.completed)
 			{
@@ -198,10 +197,7 @@ public class endLevelScript : MonoBehaviour
         
 		iconArray = GameObject.FindGameObjectsWithTag("shotIcon");
 		yield return null;
-		int i = 0;
-        GameObject[] array = iconArray;
-        int len = array.Length;
-		for (; i < len; i++)
+		for (int i = 0; i < iconArray.Length; i++)
 		{
 			// Icons destroyed since the search are skipped.
 			if (iconArray[i])
@@ -341,10 +337,10 @@ public class endLevelScript : MonoBehaviour
 		string prefix = levelName.Substring(0, levelName.IndexOf("_"));
 		int world = System.Convert.ToInt32(rest.Substring(0, rest.IndexOf("_")));
 		int stage = System.Convert.ToInt32(rest.Substring(rest.IndexOf("_") + 1));
-		string next = string.Empty + prefix + "_" + world.ToString() + "_" + (stage + 1).ToString();
+		string next = prefix + "_" + world.ToString() + "_" + (stage + 1).ToString();
 		if (!Application.CanStreamedLevelBeLoaded(next))
 		{
-			next = string.Empty + prefix + "_" + (world + 1).ToString() + "_1";
+			next = prefix + "_" + (world + 1).ToString() + "_1";
 			if (!Application.CanStreamedLevelBeLoaded(next))
 			{
 				// After the last tutorial level the game continues at level_1_1.
@@ -362,7 +358,7 @@ public class endLevelScript : MonoBehaviour
 					{
 						if (world <= 100)
 						{
-							next = string.Empty + prefix + "_101" + "_1";
+							next = prefix + "_101" + "_1";
 						}
 					}
 				}
@@ -383,9 +379,8 @@ public class endLevelScript : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
         int scoreValue;
-        foreach (Transform child in this.blocksAnchor.transform) 
+        foreach (Transform block in this.blocksAnchor.transform) 
         {
-        Transform block = child;
 		 {
 			if (!block.gameObject.activeSelf)
 			{
@@ -434,9 +429,8 @@ public class endLevelScript : MonoBehaviour
 
 	public bool checkMovement()
 	{
-		foreach ( Transform children in GameObject.Find("blocksAnchor").transform)
+		foreach ( Transform child in GameObject.Find("blocksAnchor").transform)
 		{
-			Transform child = children;
 			if (child.gameObject.layer == 10)
 			{
 				// Only layer-10 bodies faster than 0.5 count as still moving.

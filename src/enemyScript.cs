@@ -177,7 +177,6 @@ public class enemyScript : MonoBehaviour {
 		
 		// Get the input
 		MeshFilter filter = (MeshFilter) GetComponent(typeof(MeshFilter));
-		MeshRenderer renderer = (MeshRenderer) GetComponent(typeof(MeshRenderer));
 		Mesh mesh = filter.mesh;
 		Vector3[] vertices = mesh.vertices;
 		Vector3[] normals = mesh.normals;

@@ -178,7 +178,6 @@ public class explosiveBlockScript : MonoBehaviour {
 		// Get the input
 		MeshFilter filter = (MeshFilter) GetComponent(typeof(MeshFilter));
 		// UV and normal arrays are indexed directly here, so the mesh must have both.
-		MeshRenderer renderer = (MeshRenderer) GetComponent(typeof(MeshRenderer));
 		Mesh mesh = filter.mesh;
 		Vector3[] vertices = mesh.vertices;
 		Vector3[] normals = mesh.normals;

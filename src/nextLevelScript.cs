@@ -81,11 +81,11 @@ public class nextLevelScript : MonoBehaviour
         string playerName = Application.loadedLevelName.Substring(0, Application.loadedLevelName.IndexOf("_"));
         int currentChapter = UnityBuiltins.parseInt(nameWithoutPlayer.Substring(0, nameWithoutPlayer.IndexOf("_")));
         int currentLevel = UnityBuiltins.parseInt(nameWithoutPlayer.Substring(nameWithoutPlayer.IndexOf("_") + 1));
-        string nextLevel = string.Empty + playerName + "_" + currentChapter + "_" + (currentLevel + 1);
+        string nextLevel = playerName + "_" + currentChapter + "_" + (currentLevel + 1);
         
         if (!Application.CanStreamedLevelBeLoaded(nextLevel))
         {
-            nextLevel = string.Empty + playerName + "_" + (currentChapter + 1) + "_1";
+            nextLevel = playerName + "_" + (currentChapter + 1) + "_1";
 
             if (!Application.CanStreamedLevelBeLoaded(nextLevel))
             {
@@ -102,7 +102,7 @@ public class nextLevelScript : MonoBehaviour
 
                     if (PlayerPrefs.GetInt("premium") == 1 && currentChapter <= 100)
                     {
-                        nextLevel = string.Empty + playerName + "_" + 101 + "_" + 1;
+                        nextLevel = playerName + "_" + 101 + "_" + 1;
                     }
                 }
 
