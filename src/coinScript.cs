@@ -23,10 +23,10 @@ public class coinScript : MonoBehaviour {
 	
 	public virtual void Update() {
 		// Spins 100 degrees per second about the local Y axis, independent of frame rate.
-		var _up = transform.localEulerAngles.y + 100 * Time.deltaTime;
-		var _del = transform.localEulerAngles;
-		_del.y = _up;
-		transform.localEulerAngles = _del;
+		var y = transform.localEulerAngles.y + 100 * Time.deltaTime;
+		var angles = transform.localEulerAngles;
+		angles.y = y;
+		transform.localEulerAngles = angles;
 	}
 	
 	public virtual void OnEnable() {

@@ -236,9 +236,9 @@ public class commonBlockScript : MonoBehaviour {
 		for (int i = 0; i < partArray.Length; i++) {
 			// Particles below ground level are lifted to y = 0.
 			if (partArray[i].position.y < 0) {
-				var _del = partArray[i].position;
-				_del.y = 0;
-				partArray[i].position = _del;
+				var position = partArray[i].position;
+				position.y = 0;
+				partArray[i].position = position;
 			}
 		}
 		particleEmitter.particles = partArray;

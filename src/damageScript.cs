@@ -12,10 +12,10 @@ public class damageScript : MonoBehaviour {
 	
 	public virtual void Update() {
 		transform.LookAt(Camera.main.transform);
-		var _up = transform.position.y + 7 * Time.deltaTime;
-		var _del = transform.position;
-		_del.y = _up;
-		transform.position = _del;
+		var y = transform.position.y + 7 * Time.deltaTime;
+		var position = transform.position;
+		position.y = y;
+		transform.position = position;
 		// Scale grows by 70 percent of its current size per second, compounding each frame.
 		transform.localScale = transform.localScale + (transform.localScale * 0.7f) * Time.deltaTime;
 	}

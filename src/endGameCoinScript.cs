@@ -15,10 +15,10 @@ public class endGameCoinScript : MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		var _up = transform.localEulerAngles.y + 100 * Time.deltaTime;
-		var _del = transform.localEulerAngles;
-		_del.y = _up;
-		transform.localEulerAngles = _del;
+		var y = transform.localEulerAngles.y + 100 * Time.deltaTime;
+		var angles = transform.localEulerAngles;
+		angles.y = y;
+		transform.localEulerAngles = angles;
 	}
 	
 	public virtual void OnEnable() {

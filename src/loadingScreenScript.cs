@@ -44,11 +44,10 @@ public partial class loadingScreenScript : MonoBehaviour
     public virtual int getNextLevelChapter()
     {
         string s = levelToLoad;
-        string aux = s.Substring(s.IndexOf("_") + 1);
-        string nextLevelName = s.Substring(0, s.IndexOf("_"));
-        int nextLevelChapter = int.Parse(aux.Substring(0, aux.IndexOf("_")));
-        int nextLevelID = int.Parse(aux.Substring(aux.IndexOf("_") + 1));
-        return int.Parse(nextLevelChapter.ToString());
+        string rest = s.Substring(s.IndexOf("_") + 1);
+        int nextLevelChapter = int.Parse(rest.Substring(0, rest.IndexOf("_")));
+        int nextLevelID = int.Parse(rest.Substring(rest.IndexOf("_") + 1));
+        return nextLevelChapter;
     }
 
     public virtual void Main()

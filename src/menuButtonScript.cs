@@ -10,36 +10,33 @@ public class menuButtonScript : MonoBehaviour {
 	public virtual void  Start (){
 		// Square button 8% of the screen width, e.g. 102.4 px on a 1280 px screen.
 		float newSize = Screen.width*0.08f;
-		Rect temp = guiTexture.pixelInset;
-		temp.width = newSize;
-		guiTexture.pixelInset = temp;
+		Rect widthInset = guiTexture.pixelInset;
+		widthInset.width = newSize;
+		guiTexture.pixelInset = widthInset;
 		
 		float width = guiTexture.pixelInset.width;
-		Rect temp2 = guiTexture.pixelInset;
-		temp2.height = width;
-		guiTexture.pixelInset = temp2;
+		Rect heightInset = guiTexture.pixelInset;
+		heightInset.height = width;
+		guiTexture.pixelInset = heightInset;
 		
-		float insetX = 0;
-		Rect temp3 = guiTexture.pixelInset;
-		temp3.x = insetX;
-		guiTexture.pixelInset = temp3;
+		Rect xInset = guiTexture.pixelInset;
+		xInset.x = 0;
+		guiTexture.pixelInset = xInset;
 		
 		// A negative y inset equal to the size makes the texture hang down from its anchor.
 		float insetY = -guiTexture.pixelInset.width;
-		Rect temp4 = guiTexture.pixelInset;
-		temp4.y = insetY;
-		guiTexture.pixelInset = temp4;
+		Rect yInset = guiTexture.pixelInset;
+		yInset.y = insetY;
+		guiTexture.pixelInset = yInset;
 		
 		// Viewport coordinates place the anchor near the top-left corner.
-		float posX = 0.01f;
-		Vector3  temp5  = guiTexture.transform.position;
-		temp5.x = posX;
-		guiTexture.transform.position = temp5;
+		Vector3  xPosition  = guiTexture.transform.position;
+		xPosition.x = 0.01f;
+		guiTexture.transform.position = xPosition;
 		
-		float posY = 0.99f;
-		Vector3  temp6 = guiTexture.transform.position;
-		temp6.y = posY;
-		guiTexture.transform.position = temp6;
+		Vector3  yPosition = guiTexture.transform.position;
+		yPosition.y = 0.99f;
+		guiTexture.transform.position = yPosition;
 	}
 	
 	// Update is called once per frame

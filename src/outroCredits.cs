@@ -20,9 +20,9 @@ public class outroCredits : MonoBehaviour
 		if (!(this.transform.localPosition.y > 3.25f))
 		{
 			float y = this.transform.position.y + 0.1f * Time.deltaTime;
-			Vector3 vector = this.transform.position;
-			vector.y = y;
-			this.transform.position = vector;
+			Vector3 position = this.transform.position;
+			position.y = y;
+			this.transform.position = position;
 		}
 		else if (!this.animationDone)
 		{
@@ -33,10 +33,9 @@ public class outroCredits : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		// Each time the credits are shown again they restart from local height 0.
-		int y = 0;
-		Vector3 vector = this.transform.localPosition;
-		vector.y = y;
-		this.transform.localPosition = vector;
+		Vector3 localPosition = this.transform.localPosition;
+		localPosition.y = 0;
+		this.transform.localPosition = localPosition;
 	}
 
 	public virtual IEnumerator loadMenu()

@@ -62,10 +62,9 @@ public class outroEnemy : MonoBehaviour
 			// Particles that start below y = 0 are moved up to 0 so none appear under the ground.
 			if (!(particles[i].position.y >= 0))
 			{
-				int y = 0;
-				Vector3 vector = particles[i].position;
-				vector.y = y;
-				particles[i].position = vector;
+				Vector3 position = particles[i].position;
+				position.y = 0;
+				particles[i].position = position;
 			}
 		}
 		this.particleEmitter.particles = particles;
