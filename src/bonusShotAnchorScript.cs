@@ -61,8 +61,8 @@ public class bonusShotAnchorScript : MonoBehaviour
 			// right, rainbow lower left.
 			int angle = index * 120;
 			Vector3 spawnPos = default( Vector3 );
-			spawnPos.x = GUI3DCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, GUI3DCamera.nearClipPlane + 0.1f)).x + spawnRadius * Mathf.Sin(angle * 0.017453292f);
-			spawnPos.y = GUI3DCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, GUI3DCamera.nearClipPlane + 0.1f)).y + spawnRadius * Mathf.Cos(angle * 0.017453292f);
+			spawnPos.x = GUI3DCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, GUI3DCamera.nearClipPlane + 0.1f)).x + spawnRadius * Mathf.Sin(angle * Mathf.Deg2Rad);
+			spawnPos.y = GUI3DCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, GUI3DCamera.nearClipPlane + 0.1f)).y + spawnRadius * Mathf.Cos(angle * Mathf.Deg2Rad);
 			// The extra depth puts the buttons behind the anchor plane.
 			spawnPos.z = GUI3DCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, GUI3DCamera.nearClipPlane + 0.3f)).z;
 			if (index == 0)
